@@ -143,7 +143,7 @@ namespace SydaTia.Game
 
         public void OnClickInvite()
         {
-            UIMgr.S.OpenPanel(UIID.FriendInvitePanel);
+            UIMgr.S.OpenPanel(UIID.InvitePanel);
         }
 
 

@@ -142,7 +142,7 @@ namespace SydaTia.Game
             // these taps do nothing.
             if (!GameplayMgr.S.m_IsOrganic)
             {
-                UIMgr.S.OpenPanel(UIID.CashPanel);
+                UIMgr.S.OpenPanel(UIID.RedeemCashPanel);
             }
         }
         
@@ -156,7 +156,7 @@ namespace SydaTia.Game
 
             if (!GameplayMgr.S.m_IsOrganic)
             {
-                UIMgr.S.OpenPanel(UIID.RedeemGiftCodePanel);
+                UIMgr.S.OpenPanel(UIID.RedeemRewardPanel);
             }
         }
     }

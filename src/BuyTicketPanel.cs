@@ -69,7 +69,7 @@ namespace SydaTia.Game
         {
             base.OnOpen();
             // The coin panel opens with this one so the balance stays visible while buying.
-            OpenDependPanel(UIID.CommonMoneyPanel);
+            OpenDependPanel(UIID.BottomInfoPanel);
         }
 
         protected override void OnPanelOpen(params object[] args)

@@ -174,7 +174,7 @@ namespace SydaTia.Game
             m_IsStart = false;
             HandleImgLRMove("time-out");
             // The 1.7 s delay lets the "time-out" banner finish its 0.3 + 1 + 0.3 s run before the
-            // reward panel opens.
+            // reward pop (CommonPopPanel) opens.
             this.CallWithDelay(() =>
             {
                 TMonoSingleton<AudioMgr>.S.PlayBg("bg_main", true);
@@ -188,7 +188,7 @@ namespace SydaTia.Game
                     multiply = data.GetCatchCashByCount(DataClassHandler<GameData>.data.m_RecordDate.m_CatchToday);
                 }
 
-                UIMgr.S.OpenPanel(UIID.RedeemRewardPanel, this, PopType.Reward, earnTokens, multiply, null, true);
+                UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, earnTokens, multiply, null, true);
             }, 1.7f);
         }
 

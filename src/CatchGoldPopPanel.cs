@@ -126,7 +126,7 @@ namespace SydaTia.Game
             // on it.
             DataClassHandler<GameData>.data.m_RecordDate.m_CatchToday += 1;
             DataClassHandler<GameData>.data.m_RecordDate.SetDataDirty();
-            UIMgr.S.OpenPanel(UIID.CatchGamePanel);
+            UIMgr.S.OpenPanel(UIID.CatchGoldPanel);
         }
 
         private void PlayAd()

@@ -72,7 +72,7 @@ namespace SydaTia.Game
 
 		void OnClickWheel ()
 		{
-			UIMgr.S.OpenPanel (UIID.FreeSpinPanel);
+			UIMgr.S.OpenPanel (UIID.WheelPanel);
 		}
 
         void OnClickFlop()
@@ -82,7 +82,7 @@ namespace SydaTia.Game
 
 		void OnClickCatch ()
 		{
-			UIMgr.S.OpenPanel (UIID.CatchGamePanel);
+			UIMgr.S.OpenPanel (UIID.CatchGoldPanel);
 		}
 
 		void OnClickFreeToken ()

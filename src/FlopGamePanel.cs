@@ -123,7 +123,7 @@ namespace SydaTia.Game
                     m_HasPopAD = true;
                     Timer.S.Post2Really((count) =>
                     {
-                        UIMgr.S.OpenPanel(UIID.AdFreeCardPop, this);
+                        UIMgr.S.OpenPanel(UIID.FlopVideoPopPanel, this);
                     }, 0.5f, 1);
                 }
                 else
@@ -180,7 +180,7 @@ namespace SydaTia.Game
 			{
 				PlayerInfoMgr.AddTokens(m_Token);
 				PlayerInfoMgr.AddCash(m_Cash);
-				UIMgr.S.OpenPanel(UIID.AccumulationPanel, this, PopType.Reward, m_Token, m_Cash, null, true);
+				UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, m_Token, m_Cash, null, true);
 				m_Token = 0;
 				m_Cash = 0;
 			}, 2f, 1);

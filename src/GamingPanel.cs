@@ -45,7 +45,7 @@ namespace SydaTia.Game
             base.OnUIInit();
             TMonoSingleton<CenterContentMgr>.S.Init();
             m_BtnMainMenu.onClick.AddListener(() => { CloseSelfPanel(); });
-            m_BtnAccount.onClick.AddListener(() => { TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LeaderboradPanel); });
+            m_BtnAccount.onClick.AddListener(() => { TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RankPanel); });
             for (int i = 0; i < m_BtnBottoms.Length; i++)
             {
                 // Bottom buttons bind by GameObject name, e.g. "Scratch" calls OnClickScratch;

@@ -114,21 +114,21 @@ namespace SydaTia.Game
         {
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
             HideSelfWithAnim();
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.VideoAds);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.FreeTokensPanel);
         }
 
         public void OnClickRedeemCash()
         {
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
             HideSelfWithAnim();
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RedeemCash);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RedeemCashPanel);
         }
 
         public void OnClickRedeemReward()
         {
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
             HideSelfWithAnim();
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RedeemReward);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RedeemRewardPanel);
         }
 
         public void OnClickRank()
@@ -172,7 +172,7 @@ namespace SydaTia.Game
         {
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
             HideSelfWithAnim();
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SettingsPanel);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GameSettingPanel);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace SydaTia.Game
             }
             else
             {
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LogInPanel);
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SigninPanel);
             }
         }
 

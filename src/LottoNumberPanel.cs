@@ -35,7 +35,7 @@ namespace SydaTia.Game
             m_BtnRightUp.onClick.AddListener(() =>
             {
                 TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LottoRulesPanel, RuleType.Lotto);
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RulePanel, RuleType.Lotto);
             });
 
             m_BtnMain.onClick.RemoveAllListeners();
@@ -166,7 +166,7 @@ namespace SydaTia.Game
             // added.
             if (rewardSum > 0)
             {
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopBottomPanel
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel
                     , new object[] {this, PopType.Reward, rewardSum, 0, null, false});
                 PlayerInfoMgr.AddTokens(rewardSum);
             }

@@ -37,7 +37,7 @@ namespace SydaTia.Game
             m_BtnRightUp.onClick.AddListener(() =>
             {
                 TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LottoRulesPanel, RuleType.Lotto);
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RulePanel, RuleType.Lotto);
             });
         }
 
@@ -51,7 +51,7 @@ namespace SydaTia.Game
             // unset. This panel never sets it.
             if (PlayerPrefs.GetInt("atstip", 0) == 0)
             {
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopBottomPanel
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel
                     , new object[] {this, PopType.CommonPlayTips});
             }
         }

@@ -94,7 +94,7 @@ namespace SydaTia.Game
             UIMgr.S.ClosePanelAsUIID(UIID.WaittingPanel);
             UIMgr.S.ClosePanelAsUIID(UIID.SigninPanel);
 
-            OpenDependPanel(UIID.TopBarPanel);
+            OpenDependPanel(UIID.BottomInfoPanel);
             UpdateReward();
             UpdateTarget();
             UpdateCardNum();
@@ -152,7 +152,7 @@ namespace SydaTia.Game
 
         private void OnClickScratch()
         {
-            UIMgr.S.OpenPanel(UIID.ScratchPanel);
+            UIMgr.S.OpenPanel(UIID.GamingPanel);
         }
 
         private void OnClickLeft()
@@ -162,12 +162,12 @@ namespace SydaTia.Game
 
         private void OnClickAccount()
         {
-            UIMgr.S.OpenPanel(UIID.RecordPanel);
+            UIMgr.S.OpenPanel(UIID.RecordPanel, RecordPanel.RecordShowType.Record);
         }
 
         private void OnClickEarnMore()
         {
-            UIMgr.S.OpenPanel(UIID.SurveyPanel);
+            UIMgr.S.OpenPanel(UIID.EarnMorePanel);
         }
 
         private void UpdateTarget()
@@ -181,7 +181,7 @@ namespace SydaTia.Game
             var leftTime = DataClassHandler<GameData>.data.nextMoneyTime.GetLeftFromTimestamp();
             if (leftTime > 0)
             {
-                UIMgr.S.OpenPanel(UIID.SurveyPanel);
+                UIMgr.S.OpenPanel(UIID.EarnMorePanel);
                 return;
             }
             m_LastShowFingleTimer = 0;
@@ -259,7 +259,7 @@ namespace SydaTia.Game
                     {
                         PlayAD(isRewardVideo);
                     };
-                    UIMgr.S.OpenPanel(UIID.CommonTipPop, UIMgr.S.FindPanel(UIID.GamingPanel), PopType.CommonTip, "Tip!", "Please watch an AD and have a rest", callBack);
+                    UIMgr.S.OpenPanel(UIID.CommonPopPanel, UIMgr.S.FindPanel(UIID.GamingPanel), PopType.CommonTip, "Tip!", "Please watch an AD and have a rest", callBack);
                 }
                 else
                 {

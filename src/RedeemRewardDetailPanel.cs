@@ -54,7 +54,7 @@ namespace SydaTia.Game
 			// stay paired.
 			ShowSubElements("DetialPaneldDetialPanel_Sub", null);
 			TSingleton<EventSystem>.S.Send(EventID.OnNoTokens);
-			OpenDependPanel(UIID.TopPanel);
+			OpenDependPanel(UIID.BottomInfoPanel);
 			// Only the presence of a second argument is checked, never its value.
 			if (args.Length > 1)
 			{

@@ -50,7 +50,7 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            OpenDependPanel(UIID.TopPanel);
+            OpenDependPanel(UIID.BottomInfoPanel);
         }
 
         /// <summary>

@@ -50,11 +50,11 @@ namespace SydaTia.Game
                 // only for organic players and reward ids below 2.
                 if(TMonoSingleton<GameplayMgr>.S.m_IsOrganic && m_Data.id < 2)
                 {
-                    UIMgr.S.OpenPanel(UIID.RedeemRewardDetailPanel, m_Data, 1);
+                    UIMgr.S.OpenPanel(UIID.RedeemRewardDetialPanel, m_Data, 1);
                 }
                 else
                 {
-                    UIMgr.S.OpenPanel(UIID.RedeemRewardDetailPanel, m_Data);
+                    UIMgr.S.OpenPanel(UIID.RedeemRewardDetialPanel, m_Data);
                 }
             }
             else

@@ -86,7 +86,7 @@ namespace SydaTia.Game
             // nothing.
             RegisterEvent(EventID.OnCanScratch, OnCanScratch);
 
-            OpenDependPanel(UIID.TopPanel);
+            OpenDependPanel(UIID.BottomInfoPanel);
 
             m_BtnBack.interactable = true;
 
@@ -126,7 +126,7 @@ namespace SydaTia.Game
 
 			if (PlayerPrefs.GetInt("atstip", 0) == 0)
 			{
-				UIMgr.S.OpenPanel(UIID.PopPanel, this, PopType.PlayTips, m_ItemData);
+				UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.PlayTips, m_ItemData);
 			}
 
 
@@ -352,7 +352,7 @@ namespace SydaTia.Game
 					}
 				}
 				TMonoSingleton<AudioMgr>.S.PlaySound("effect_addtokens");
-				UIMgr.S.OpenPanel(UIID.PopPanel, this, PopType.Reward, earnTokens, earnCash);
+				UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, earnTokens, earnCash);
 				if (earnCash > 0)
 				{
 					PlayerInfoMgr.AddCash(earnCash);

@@ -33,11 +33,11 @@ namespace SydaTia.Game
                 // Banners may show the interstitial before the list panel opens.
                 case ItemShowStyle.ItemBannerBig:
                     ShowAD();
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 case ItemShowStyle.ItemBannerSmall:
                     ShowAD();
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 // Free tokens come only through a rewarded ad. With none ready, the player gets a
                 // "no ad" message and nothing is granted.
@@ -56,13 +56,13 @@ namespace SydaTia.Game
                     }
                     break;
                 case ItemShowStyle.ItemEveryDay:
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 case ItemShowStyle.ItemGrandTotal:
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 case ItemShowStyle.ItemSpread:
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 case ItemShowStyle.ItemLotteryTicket:
                     // The lottery state comes from saved data, not from the item. Any state other
@@ -71,10 +71,10 @@ namespace SydaTia.Game
                     switch (itemLotteryTicketState)
                     {
                         case ItemLotteryTicketState.Normal:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ItemLotteryTicketPanel, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LottoPickPanel, listItemBase);
                             break;
                         default:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ItemLotteryTicketBackPanel, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.LottoNumberPanel, listItemBase);
                             break;
                     }
                     break;
@@ -84,12 +84,12 @@ namespace SydaTia.Game
                     switch (((ItemTicket)listItemBase).GetItemTicketState)
                     {
                         case ItemTicketState.Normal:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ItemTicketPanel, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GetTicketPanel, listItemBase);
                             break;
                         case ItemTicketState.LeftDayRevealNow:
                             break;
                         case ItemTicketState.GetMoreTickets:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GetMoteTicketsPopPanel, null, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.BuyTicketPanel, null, listItemBase);
                             break;
                         default:
                             Log.e("ItemShowStyle.ItemTicketOne  ItemShowStyle.ItemTicketOne  ItemShowStyle.ItemTicketOne");
@@ -100,7 +100,7 @@ namespace SydaTia.Game
                     switch (((ItemTicket)listItemBase).GetItemTicketState)
                     {
                         case ItemTicketState.Normal:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ItemTicketPanel, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GetTicketPanel, listItemBase);
                             break;
                         case ItemTicketState.LeftDayRevealNow:
                             break;
@@ -108,7 +108,7 @@ namespace SydaTia.Game
                         // that state falls to the default and only logs.
                         case ItemTicketState.CountDown:
                         case ItemTicketState.GetMoreTickets:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GetMoteTicketsPopPanel, null, listItemBase);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.BuyTicketPanel, null, listItemBase);
                             break;
                         default:
                             Log.e("————————————");
@@ -126,7 +126,7 @@ namespace SydaTia.Game
                     switch (itemCommonType)
                     {
                         case ItemCommonType.GoldPop:
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.GoldPopPanel);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CatchGoldPopPanel);
                             break;
                         default:
                             Log.e(" ~~~~~~~ ");
@@ -134,12 +134,12 @@ namespace SydaTia.Game
                     }
                     break;
                 case ItemShowStyle.ItemAdBig:
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ListItemPanel, listItemBase);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScratchPanel, listItemBase);
                     break;
                 case ItemShowStyle.ItemAdShowCD:
                     break;
                 case ItemShowStyle.ItemFlopCard:
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.DailyFlopCardPanel);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.FlopStartPopPanel);
                     break;
                 default:
                     break;
@@ -160,7 +160,7 @@ namespace SydaTia.Game
                 if (panel != null)
                 {
                     // The 1000 shown here must match the amount granted above.
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopPanel, panel, PopType.Reward, 1000, 0, null, false);
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, panel, PopType.Reward, 1000, 0, null, false);
                 }
             }
         }

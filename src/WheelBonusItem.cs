@@ -221,13 +221,13 @@ namespace SydaTia.Game
 			{
 				// Cash rewards go in the fifth argument and token rewards in the fourth; the other
 				// one is always 0.
-				TMonoSingleton<UIMgr>.S.OpenPanel(UIID.WheelResultPanel, m_Panel, PopType.Reward, 0, data.num, null, false);
+				TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, m_Panel, PopType.Reward, 0, data.num, null, false);
 				PlayerInfoMgr.AddCash(data.num);
 				PlayerInfoMgr.AddStatement (FromType.Roulette, data.num, 0);
 			}
 			else
 			{
-				TMonoSingleton<UIMgr>.S.OpenPanel(UIID.WheelResultPanel, m_Panel, PopType.Reward, int.Parse(data.num.ToString()), 0, null, false);
+				TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, m_Panel, PopType.Reward, int.Parse(data.num.ToString()), 0, null, false);
 				PlayerInfoMgr.AddTokens(int.Parse(data.num.ToString()));
 				PlayerInfoMgr.AddStatement (FromType.Roulette, 0, int.Parse(data.num.ToString()));
 			}

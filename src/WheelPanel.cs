@@ -58,7 +58,7 @@ namespace SydaTia.Game
 
 		private void OnClickRule()
 		{
-			TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RulesPanel, RuleType.Wheel);
+			TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RulePanel, RuleType.Wheel);
 		}
 
 		/// <summary>

@@ -1,0 +1,12 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Which rules RulePanel shows.
+    /// </summary>
+    public enum RuleType
+    {
+        Scratch,
+        Lotto,
+        Wheel,
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+using Ixberex;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Loads every table from Resources/Config/<table name>.txt when the module wakes, then
+    /// reports isTableLoadFinish to LoadTableNode.
+    /// </summary>
+    public class TableModule : AbstractModule
+    {
+        private bool m_IsTableLoadFinish;
+
+        public bool isTableLoadFinish
+        {
+            get { return m_IsTableLoadFinish; }
+        }
+
+        #region 生命周期
+        protected override void OnComAwake()
+        {
+            TDTableMetaData[] tables =
+            {
+                TDLanguageTable.metaData,
+                TDAsdtTable.metaData,
+                TDClickEdgeTable.metaData,
+                TDClickRewardTable.metaData,
+                TDRewardTable.metaData,
+                TDScratchTable.metaData,
+                TDItemScratchTable.metaData,
+                TDSignTable.metaData,
+                TDWheelTable.metaData,
+                TDFlopTable.metaData,
+                TDNameTable.metaData,
+                TDUserInfoTable.metaData,
+                TDWinningTableTable.metaData,
+            };
+            for (int i = 0; i < tables.Length; i++)
+            {
+                LoadTable(tables[i]);
+            }
+            m_IsTableLoadFinish = true;
+        }
+        #endregion
+
+        /// <summary>
+        /// A missing or unreadable file is logged and leaves that table empty, so the start goes
+        /// on.
+        /// </summary>
+        private void LoadTable(TDTableMetaData metaData)
+        {
+            TextAsset textAsset = Resources.Load<TextAsset>("Config/" + metaData.tableName);
+            if (textAsset == null)
+            {
+                Log.e(string.Format("Table file missing: Config/{0}", metaData.tableName));
+                return;
+            }
+            try
+            {
+                metaData.onParse(textAsset.bytes);
+            }
+            catch (Exception e)
+            {
+                Log.e(string.Format("Table {0} failed to parse: {1}", metaData.tableName, e.Message));
+            }
+        }
+    }
+}

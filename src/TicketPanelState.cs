@@ -1,0 +1,11 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Pages of GetTicketPanel.
+    /// </summary>
+    public enum TicketPanelState
+    {
+        Congratulation,
+        TicketEntered,
+    }
+}
