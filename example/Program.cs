@@ -75,7 +75,7 @@ namespace Example
             List<GameObject> list = new List<GameObject>();
             foreach (GameObject root in EngineHost.GetRootObjects()) Walk(root, go =>
             {
-                if (go.activeInHierarchy && IsPanel(go)) list.Add(go);
+                if (go.activeInHierarchy && IsPanel(go) && EngineHost.Reachable(go, false)) list.Add(go);
             });
             return list;
         }
@@ -129,7 +129,7 @@ namespace Example
             GameObject target = FindInPanels(arg, go =>
             {
                 Selectable s = (Selectable)go.GetComponent<Button>() ?? go.GetComponent<Toggle>();
-                return s != null && s.isActiveAndEnabled && s.interactable;
+                return s != null && s.isActiveAndEnabled && s.interactable && EngineHost.Reachable(go, true);
             });
             if (target == null)
             {

@@ -48,7 +48,7 @@ namespace SydaTia.Game
         {
             //2秒后切入login或登陆界面
             yield return new WaitForSeconds(2f);
-            // With a Facebook session the login panel is skipped. Otherwise LogInPanel takes over.
+            // With a Facebook session the login panel is skipped. Otherwise the sign-in screen (SigninPanel) takes over.
             if (TSingleton<FacebookSocialAdapter>.S.isLoggedIn)
             {
                 TSingleton<FacebookSocialAdapter>.S.RefreshSelfPlayerInfo();
@@ -88,6 +88,7 @@ namespace SydaTia.Game
             yield return new WaitForSeconds(1.2f);
             CloseSelfPanel();
             TMonoSingleton<UIMgr>.S.OpenBottomPanel(UIID.MainGamePanel, null);
+            (TMonoSingleton<UIMgr>.S.FindPanel(UIID.LoadingPanel) as LoadingPanel).CloseSelf(0.5f);
         }
 
         #endregion

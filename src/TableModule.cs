@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Ixberex;
 
@@ -44,26 +43,9 @@ namespace SydaTia.Game
         }
         #endregion
 
-        /// <summary>
-        /// A missing or unreadable file is logged and leaves that table empty, so the start goes
-        /// on.
-        /// </summary>
         private void LoadTable(TDTableMetaData metaData)
         {
-            TextAsset textAsset = Resources.Load<TextAsset>("Config/" + metaData.tableName);
-            if (textAsset == null)
-            {
-                Log.e(string.Format("Table file missing: Config/{0}", metaData.tableName));
-                return;
-            }
-            try
-            {
-                metaData.onParse(textAsset.bytes);
-            }
-            catch (Exception e)
-            {
-                Log.e(string.Format("Table {0} failed to parse: {1}", metaData.tableName, e.Message));
-            }
+            metaData.onParse(Resources.Load<TextAsset>("Config/" + metaData.tableName).bytes);
         }
     }
 }

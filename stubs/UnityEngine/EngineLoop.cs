@@ -19,6 +19,22 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) EngineLoop.Frame();
         }
 
+        /// <summary>
+        /// False when a Canvas above the object (or on it) is disabled, which hides that tree; with
+        /// forClick, also when a GraphicRaycaster above it is disabled, so no click reaches it.
+        /// </summary>
+        public static bool Reachable(GameObject go, bool forClick)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && !canvas.enabled) return false;
+                UnityEngine.UI.GraphicRaycaster raycaster = t.GetComponent<UnityEngine.UI.GraphicRaycaster>();
+                if (forClick && raycaster != null && !raycaster.enabled) return false;
+            }
+            return true;
+        }
+
         /// <summary>Sets the pointer (mouse button 0 / one touch); takes effect at the next frame.</summary>
         public static void SetPointer(bool down, Vector2 screenPos)
         {

@@ -100,7 +100,7 @@ namespace UnityEngine.EventSystems
                 GameObject go = all[i];
                 if (!go.activeInHierarchy || (under != null && !go.transform.IsChildOf(under))) continue;
                 Graphic g = go.GetComponent<Graphic>();
-                if (g == null || !g.isActiveAndEnabled || !g.raycastTarget) continue;
+                if (g == null || !g.isActiveAndEnabled || !g.raycastTarget || !EngineHost.Reachable(go, true)) continue;
                 if (((RectTransform)go.transform).ContainsScreenPoint(pos)) return go;
             }
             return null;
