@@ -150,8 +150,10 @@ namespace Ixberex
             }
         }
 
+        /// <summary>Quitting writes the data whether or not it was marked changed.</summary>
         private void OnApplicationQuit()
         {
+            DataDirtyRecorder.isAnyDirty = true;
             SaveAll();
         }
 
