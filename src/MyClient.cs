@@ -43,7 +43,7 @@ namespace SydaTia.Game
             OnRegister();
             if (thread == null)
             {
-                thread = new Thread(Start);
+                thread = new Thread(Start) { IsBackground = true }; // its loop never ends: it must not keep the process alive
                 thread.Start();
             }
         }

@@ -38,13 +38,14 @@ namespace SydaTia.Game
             socket = ar.AsyncState as Socket;
             Socket receiveSocket = socket.EndAccept(ar);
             receiveSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ServerRecive, receiveSocket);
-            socket.BeginAccept(ServerAccept, socket);
+            ((Socket)ar.AsyncState).BeginAccept(ServerAccept, ar.AsyncState); // the listener: ServerRecive may have set the field to the connection
         }
 
         void ServerRecive(IAsyncResult ar)
         {
             socket = ar.AsyncState as Socket;
             int lenght = socket.EndReceive(ar);
+            if (lenght == 0) { socket.Close(); return; } // the client closed the connection: nothing to parse
             string tmp = string.Empty;
             if (lenght > 0)
             {

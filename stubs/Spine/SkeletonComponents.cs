@@ -24,6 +24,12 @@ namespace Spine.Unity
             get { return m_State ?? (m_State = new Spine.AnimationState()); }
         }
 
+        /// <summary>A skeleton in the world draws through the MeshRenderer beside it (FishAnimBinder switches it).</summary>
+        private void Awake()
+        {
+            if (GetComponent<MeshRenderer>() == null) gameObject.AddComponent<MeshRenderer>();
+        }
+
         private void Update()
         {
             if (m_State != null) m_State.Update(Time.deltaTime * timeScale);
