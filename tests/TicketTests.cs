@@ -1,0 +1,194 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TicketTests
+    {
+        private const string ToList = GameRun.ToMain + "click m_BtnScratch\nwait 2\n";
+        private const string FreeTokenAd = "click ItemFreeToken\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n";
+        private const string EnterTicket = "wait 1\nshow\nclick m_BtnContinue\nwait 1\nshow\nclick m_BtnSpin\nwait 7\nshow\nclick m_BtnContinue\nwait 2\n";
+
+        private static string Save(string save) { return File.ReadAllText(Path.Combine(save, "GameData.json")); }
+
+        private static int Field(string json, string name)
+        {
+            return int.Parse(Regex.Match(json, "\"" + name + "\":(-?\\d+)").Groups[1].Value);
+        }
+
+        // Job 9: picked numbers shown and saved, the countdown ends in the reveal, the win sum for
+        // the matches is paid; a reveal set up with five matches pays 50000 once.
+        [Fact]
+        public void LottoPicksCountsDownRevealsAndPaysOnce()
+        {
+            string save = GameRun.NewSave();
+            string output = GameRun.Run(save, ToList + "click ItemLotteryTicket\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+                + "click m_BtnNumbers_4\nclick m_BtnNumbers_0\nclick m_BtnNumbers_9\nclick m_BtnNumbers_2\nclick m_BtnNumbers_19\nshow\n"
+                + "click m_BtnMain\nwait 2\nshow\nwait 65\nshow\n");
+            Assert.Contains("text: 5 1 10 3 20", GameRun.Panel(output, "LottoPickPanel"));
+            string[] waiting = Regex.Split(output, "\n== LottoNumberPanel\n")[1].Split("\n==")[0].Split('\n');
+            Assert.Contains("  text: DONE", waiting);
+            Assert.Contains(waiting, l => Regex.IsMatch(l, @"text: 00m 5\ds"));
+            string[] reveal = GameRun.Panel(output, "LottoNumberPanel");
+            Assert.Equal(new[] { "text: 1", "text: 3", "text: 5", "text: 10", "text: 20" }, reveal.Take(5));
+            Assert.Contains("text: PLAYER AGAIN", reveal);
+            int matches = reveal.Skip(5).Take(5).Count(l => l.StartsWith("text: *"));
+            int won = new[] { 0, 100, 500, 2000, 10000, 50000 }[matches];
+            Assert.Contains(string.Format("text: {0} MATCH  * {1}", matches, won), reveal);
+            string json = Save(save);
+            Assert.Equal(won, Field(json, "m_TokenCount"));
+            Assert.Equal(1, Field(json, "m_ItemLotteryTicketState"));
+            Assert.Contains("\"m_YourLotteryTicketValue\":[1,3,5,10,20]", json);
+
+            // A reveal due at the next open: five matches pay 50000, closing and reopening pays nothing more.
+            json = Regex.Replace(json, "\"m_ItemLotteryTicketState\":1", "\"m_ItemLotteryTicketState\":3");
+            json = Regex.Replace(json, "\"m_LotteryTicketValue\":\\[[^\\]]*\\]", "\"m_LotteryTicketValue\":[20,10,5,3,1]");
+            File.WriteAllText(Path.Combine(save, "GameData.json"), json);
+            output = GameRun.Run(save, ToList + "click ItemLotteryTicket\nwait 5\nshow\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+                + "click LottoNumberPanel/m_BtnLeftUp\nwait 1\nclick ItemLotteryTicket\nwait 1\nshow\n");
+            Assert.Contains("text: 5 MATCH  * 50000", GameRun.Panel(output, "LottoNumberPanel"));
+            Assert.Contains("text: PICK 5 MORE", GameRun.Panel(output, "LottoPickPanel"));
+            Assert.Equal(won + 50000, Field(Save(save), "m_TokenCount"));
+        }
+
+        // Job 10: ticket one goes congratulation -> spin -> entered, its count and state are saved,
+        // then its get-more button opens the shop where a ticket costs 1000 tokens.
+        [Fact]
+        public void RaffleTicketIsSpunEnteredSavedAndBought()
+        {
+            string save = GameRun.NewSave();
+            string output = GameRun.Run(save, ToList + FreeTokenAd + FreeTokenAd + "click ItemTicketOne\n" + EnterTicket
+                + "show\nclick m_BtnGetMoreTiclet\nwait 2\nclick m_BtnAddTicket\nshow\nclick m_BtnBuyTicket\nwait 1\nshow\n");
+            string[] blocks = Regex.Split(output, "\n== GetTicketPanel\n");
+            Assert.Contains("  text: Congratulations!", blocks[1].Split('\n'));
+            Assert.Contains("  text: You won 1 raffle ticket(s)!", blocks[1].Split('\n'));
+            Assert.Contains("[m_BtnSpin]", GameRun.Panel(output, "SpinTicketPanel"));
+            string[] entered = GameRun.Panel(output, "GetTicketPanel");
+            Assert.Contains("text: Tickets Entered", entered);
+            int sum = int.Parse(Regex.Match(string.Join("\n", entered), @"text: (\d+) tickets entered!").Groups[1].Value);
+            Assert.Contains(sum, new[] { 2, 3, 4, 5, 10 });
+            Assert.Contains(string.Format("text: You have {0} tickets in the draw.", sum), entered);
+            string[] shop = Regex.Split(output, "\n== BuyTicketPanel\n")[1].Split("\n==")[0].Split('\n');
+            Assert.Contains("  text: 2 TICEKT", shop);
+            Assert.Contains("  text: 2,000", shop);
+            Assert.Contains("text: 0 TICEKT", GameRun.Panel(output, "BuyTicketPanel"));
+            string json = Save(save);
+            Assert.Equal(sum, Field(json, "m_PlayerTicket50Sum"));
+            Assert.Equal((int)ItemTicketState.GetMoreTickets, Field(json, "m_50TicketState"));
+            Assert.Equal(0, Field(json, "m_TokenCount"));
+
+            // After a restart the ticket keeps its state: item button off, get-more button on.
+            output = GameRun.Run(save, ToList + "show\n");
+            string[] list = GameRun.Panel(output, "GamingPanel");
+            Assert.DoesNotContain("[ItemTicketOne]", list);
+            Assert.Contains("[m_BtnGetMoreTiclet]", list);
+        }
+
+        // Job 10: ticket two, once entered, waits (CountDown) or offers more (GetMoreTickets); its shop
+        // sells at 5000 tokens and offers none to a player short of that.
+        [Fact]
+        public void TicketTwoShopCostsFiveThousandAndRefusesWhenShort()
+        {
+            string save = GameRun.NewSave();
+            const string OpenShop = "click ItemTicketTwo\nwait 2\nclick m_BtnGetMoreTiclet\nwait 2\nshow\n";
+            string output = GameRun.Run(save, ToList + "click ItemTicketTwo\n" + EnterTicket + OpenShop + "click BuyTicketPanel/m_BtnClose\nwait 2\n"
+                + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + OpenShop + "click m_BtnBuyTicket\nwait 1\n");
+            string[] shops = Regex.Split(output, "\n== BuyTicketPanel\n");
+            Assert.Equal(3, shops.Length);
+            string[] poor = shops[1].Split("\n==")[0].Split('\n');
+            Assert.Contains("  text: 0 TICEKT", poor);
+            Assert.Contains("  [m_BtnBuyTicket] (disabled)", poor);
+            string[] rich = shops[2].Split("\n==")[0].Split('\n');
+            Assert.Contains("  text: 1 TICEKT", rich);
+            Assert.Contains("  text: 5,000", rich);
+            string json = Save(save);
+            Assert.Contains(Field(json, "m_100TicketState"), new[] { (int)ItemTicketState.CountDown, (int)ItemTicketState.GetMoreTickets });
+            Assert.True(Field(json, "m_PlayerTicket100Sum") >= 2);
+            Assert.Equal(0, Field(json, "m_TokenCount"));
+        }
+
+        // Job 12: the tokens tab lists the prices, a card's detail shows the tokens still needed, and
+        // short of tokens its button plays an ad that pays 1000. Only non-organic players see the way in.
+        [Fact]
+        public void RedeemShowsPricesNeededTokensAndAdPays()
+        {
+            string save = GameRun.NewSave();
+            File.WriteAllText(Path.Combine(save, "PlayerPrefs.json"), "{\"AppsFlyerAttr\":\"non-organic\"}");
+            string output = GameRun.Run(save, GameRun.ToMain + "click m_BtnReward\nwait 2\nclick Tokens\nwait 1\nshow\n"
+                + "click m_BtnBuy\nwait 2\nshow\nclick m_BtnRedeem\nwait 2\nshow\n");
+            string[] list = GameRun.Panel(output, "RedeemRewardPanel");
+            foreach (string price in new[] { "$ 10", "$ 20", "$ 50", "$ 100", "$ 200", "$ 500" })
+            { Assert.Contains("text: " + price, list); }
+            string[] detail = GameRun.Panel(output, "RedeemRewardDetialPanel");
+            Assert.Contains("text: 3,000,000 more tokens needed", detail);
+            Assert.Contains("text: Get Free Tokens", detail);
+            Assert.Contains("[Ads] show Reward (RedeemPanel)", output);
+            Assert.Equal("text: 1,000", GameRun.Panel(output, "BottomInfoPanel")[3]);
+            Assert.Equal(1000, Field(Save(save), "m_TokenCount"));
+
+            // An organic player gets no reward button, and the token balance opens nothing.
+            output = GameRun.Run(GameRun.NewSave(), GameRun.ToMain + "click m_BtnToken\nwait 2\nshow\n");
+            Assert.DoesNotContain("[m_BtnReward]", GameRun.Panel(output, "MainGamePanel"));
+            Assert.DoesNotContain("== RedeemRewardPanel", output);
+        }
+
+        // Job 11: nothing opens SignPanel, so it is opened by id in-process (tables and panel ids
+        // only). Continue pays day 1 once; the next day pays day 2.
+        [Fact]
+        public void SignInPaysTheDayOnceAndMovesOnNextDay()
+        {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", GameRun.NewSave());
+            new GameObject("TicketTestsTables").AddComponent<TableModule>();
+            new GameObject("TicketTestsPanels").AddComponent<UIDataModule>();
+            TSingleton<SignSystem>.S.InitSignSystem();
+            GameData data = DataClassHandler<GameData>.data;
+            data.m_SignDayCount = 0;
+            data.m_LastSignDayNum = 0;
+            int tokens = data.m_TokenCount;
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                UIMgr.S.OpenPanel(UIID.SignPanel);
+                Example.Commands.Execute("wait 1");
+                Example.Commands.Execute("show");
+                Example.Commands.Execute("click SignPanel/m_BtnContinue");
+                Example.Commands.Execute("wait 3");
+                Assert.Equal(tokens + 1000, data.m_TokenCount);
+                Assert.Equal(1, data.m_SignDayCount);
+                Assert.False(SignSystem.S.weekSignState.isSignAble);
+
+                data.m_LastSignDayNum = int.Parse(DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+                UIMgr.S.OpenPanel(UIID.SignPanel);
+                Example.Commands.Execute("wait 1");
+                Example.Commands.Execute("show");
+                Example.Commands.Execute("click SignPanel/m_BtnContinue");
+                Example.Commands.Execute("wait 3");
+                UIMgr.S.OpenPanel(UIID.CommonPopPanel, new object[] { null, PopType.DailyLogin });
+                Example.Commands.Execute("wait 1");
+                Example.Commands.Execute("show");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            string[] first = Regex.Split(output.ToString(), "\n?== SignPanel\n")[1].Split("\n==")[0].Split('\n');
+            Assert.Equal("  text: Day 1", first[0].TrimEnd('\r'));
+            Assert.Contains("  text: 10000", first);
+            Assert.Contains("text: Day 2", GameRun.Panel(output.ToString(), "SignPanel"));
+            Assert.DoesNotContain("text: Day 1", GameRun.Panel(output.ToString(), "SignPanel"));
+            Assert.Equal(tokens + 2500, data.m_TokenCount);
+            Assert.Equal(2, data.m_SignDayCount);
+            string[] pop = GameRun.Panel(output.ToString(), "CommonPopPanel");
+            Assert.Contains(string.Format("text: You have {0} scratch cards to play.", data.m_ItemContentDate.GetCurCanUseScratchSum()), pop);
+            Assert.Contains(string.Format("text: You have {0} free spins on the wheel.", data.m_FreeVideoCount), pop);
+        }
+    }
+}
