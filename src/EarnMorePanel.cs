@@ -54,7 +54,7 @@ namespace SydaTia.Game
 		void OnClickInvite ()
 		{
 			// Each mini game opens on top and this panel stays open.
-			UIMgr.S.OpenPanel(UIID.LuckyInvitePopPanel);
+			UIMgr.S.OpenPanel(UIID.InvitePanel);
 		}
 
 		void OnClickAD ()

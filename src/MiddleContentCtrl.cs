@@ -172,6 +172,15 @@ namespace SydaTia.Game
         }
 
         /// <summary>
+        /// A panel closed by the back key leaves no timer behind; a reveal cut short stays
+        /// RevealNow and runs again at the next open.
+        /// </summary>
+        private void OnDisable()
+        {
+            ClearTimerCountDown();
+        }
+
+        /// <summary>
         /// Stops the result countdown or the reveal, whichever runs.
         /// </summary>
         public void ClearTimerCountDown()
