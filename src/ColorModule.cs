@@ -3,7 +3,7 @@ using Ixberex;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Started with the other modules; the game reads no colours from it yet.
+    /// InitModuleNode starts it with the other modules; nothing reads colours from it.
     /// </summary>
     public class ColorModule : TSingleton<ColorModule>
     {

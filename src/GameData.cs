@@ -157,7 +157,6 @@ namespace SydaTia.Game
         public void ResetDailyData()
         {
             m_RecordDate.ResetDailyData();
-            SetDataDirty();
         }
 
         public void SetLastPlayTime(string timeStamp)

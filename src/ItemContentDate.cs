@@ -30,12 +30,11 @@ namespace SydaTia.Game
         #region 列表
         /// <summary>
         /// A new player's scratch area holds one item of each show style: the first table row of
-        /// that style, in table order. Tables load before the first caller; an empty table leaves
-        /// it for later.
+        /// that style, in table order. Tables load before the first caller.
         /// </summary>
         private void CheckContentInit()
         {
-            if (m_IsContentInit || TDItemScratchTable.dataList.Count == 0)
+            if (m_IsContentInit)
             {
                 return;
             }
@@ -59,15 +58,12 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Appends an item of the given style, picked at random among the table rows of that style,
-        /// to the zero-based area, and returns its index there, or -1 when none was added.
+        /// to the zero-based area, and returns its index there, or -1 when the table has no row of
+        /// that style.
         /// </summary>
         public int AddItem2Cotent(int areaIndex, byte showStyle)
         {
             CheckContentInit();
-            if (areaIndex < 0 || areaIndex >= m_LstItemContent.Count)
-            {
-                return -1;
-            }
             var lstId = new List<int>();
             foreach (var item in TDItemScratchTable.dataList)
             {
@@ -91,10 +87,6 @@ namespace SydaTia.Game
         /// </summary>
         public void RemoveItemFromContent(int areaIndex, int itemId)
         {
-            if (areaIndex < 0 || areaIndex >= m_LstItemContent.Count)
-            {
-                return;
-            }
             var lst = m_LstItemContent[areaIndex];
             int index = lst.FindIndex(i => i.ItemId == itemId);
             if (index != -1)

@@ -94,12 +94,7 @@ namespace SydaTia.Game
             m_IsCanCloseSelfPanel = false;
             Panel.SetBtnEnable(false);
             m_MatchSum = 0;
-            int revealSum = Mathf.Min(GetWinValue().Length, m_TxtWinNumbers.Length);
-            if (revealSum <= 0)
-            {
-                RevealEnd();
-                return;
-            }
+            int revealSum = DataClassHandler<GameData>.data.m_GameCommonDate.m_LotteryTicketValue.Length;
             m_TimerCountDown = Timer.S.Post2Scale((t) =>
             {
                 RevealSingle(t - 1);
@@ -111,17 +106,11 @@ namespace SydaTia.Game
             }, m_RevealSingleTime, revealSum);
         }
 
-        private int[] GetWinValue()
-        {
-            int[] winValue = DataClassHandler<GameData>.data.m_GameCommonDate.m_LotteryTicketValue;
-            return winValue == null ? new int[0] : winValue;
-        }
-
         private void RevealSingle(int index)
         {
-            int number = GetWinValue()[index];
-            int[] yourValue = DataClassHandler<GameData>.data.m_GameCommonDate.m_YourLotteryTicketValue;
-            bool isMatch = yourValue != null && System.Array.IndexOf(yourValue, number) >= 0;
+            GameCommonDate data = DataClassHandler<GameData>.data.m_GameCommonDate;
+            int number = data.m_LotteryTicketValue[index];
+            bool isMatch = System.Array.IndexOf(data.m_YourLotteryTicketValue, number) >= 0;
             if (isMatch)
             {
                 m_MatchSum++;
@@ -136,7 +125,7 @@ namespace SydaTia.Game
         /// </summary>
         private void RevealEnd()
         {
-            int winSum = m_WinSums[Mathf.Min(m_MatchSum, m_WinSums.Length - 1)];
+            int winSum = m_WinSums[m_MatchSum];
             m_TxtWinSum.text = string.Format("{0} MATCH  * {1}", m_MatchSum, winSum);
             DataClassHandler<GameData>.data.m_ItemContentDate.ChangeItemLotteryTicketState(ItemLotteryTicketState.Normal);
             m_IsCanCloseSelfPanel = true;

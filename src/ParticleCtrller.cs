@@ -33,7 +33,7 @@ namespace SydaTia.Game
         private float CalcMaxTime()
         {
             ParticleSystem ps = GetComponent<ParticleSystem>();
-            if (ps == null || ps.main.loop)
+            if (ps.main.loop)
             {
                 return -1;
             }

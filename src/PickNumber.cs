@@ -42,11 +42,6 @@ namespace SydaTia.Game
             for (int i = 0; i < m_BtnNumbers.Length; i++)
             {
                 int number = i + 1;
-                Text txtNumber = m_BtnNumbers[i].GetComponentInChildren<Text>();
-                if (txtNumber != null)
-                {
-                    txtNumber.text = number.ToString();
-                }
                 m_BtnNumbers[i].onClick.RemoveAllListeners();
                 m_BtnNumbers[i].onClick.AddListener(() =>
                 {
@@ -65,10 +60,6 @@ namespace SydaTia.Game
 
         private void OnClickNumber(int number)
         {
-            if (m_LstPicked.Count >= m_PickSum || m_LstPicked.Contains(number))
-            {
-                return;
-            }
             m_LstPicked.Add(number);
             RefrashShow();
         }
@@ -94,10 +85,6 @@ namespace SydaTia.Game
         /// </summary>
         private void OnClickMain()
         {
-            if (m_LstPicked.Count < m_PickSum)
-            {
-                return;
-            }
             m_LstPicked.Sort();
             GameData data = DataClassHandler<GameData>.data;
             data.m_GameCommonDate.m_YourLotteryTicketValue = m_LstPicked.ToArray();

@@ -40,9 +40,9 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Runs once a start. A day or week that ended while the game was away brings its ticket
-        /// back to Normal, the free ticket of the new day or week, and the stamps move on; a first
-        /// start only sets them.
+        /// Runs once a start. A day or week that ended while the game was away puts its ticket in
+        /// LeftDayRevealNow, as the ticket's own countdown does at the end, and the stamps move
+        /// on; a first start only sets them.
         /// </summary>
         public void HandleDateRefrash()
         {
@@ -50,7 +50,7 @@ namespace SydaTia.Game
             {
                 if (m_CurDayEndTimeStamp != "0")
                 {
-                    GameData.data.m_ItemContentDate.Change50TicketState(ItemTicketState.Normal);
+                    GameData.data.m_ItemContentDate.Change50TicketState(ItemTicketState.LeftDayRevealNow);
                 }
                 RefreshCurDayEndTimeStamp();
             }
@@ -59,7 +59,7 @@ namespace SydaTia.Game
             {
                 if (m_CurWeekEndTimeStamp != "0")
                 {
-                    GameData.data.m_ItemContentDate.Change100TicketState(ItemTicketState.Normal);
+                    GameData.data.m_ItemContentDate.Change100TicketState(ItemTicketState.LeftDayRevealNow);
                 }
                 RefreshWeekEndTimeStamp();
             }

@@ -1,11 +1,10 @@
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Reward kind of a wheel slice, compared with TDWheel.type.
+    /// Reward kind of a wheel slice, compared with TDWheel.type; any other type pays tokens.
     /// </summary>
     public enum RoundRewardtype
     {
-        token = 0,
         cash = 1,
     }
 }

@@ -65,14 +65,12 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The short name of one of the row's names, picked at random; empty when that user id
-        /// is not in TDUserInfo.
+        /// The short name (TDUserInfo) of one of the row's names, picked at random.
         /// </summary>
         public static string GetRandomName(TDName data)
         {
             string[] names = { data.name_1, data.name_2, data.name_3, data.name_5 };
-            TDUserInfo userInfo = TDUserInfoTable.GetData(int.Parse(names[RandomHelper.Range(0, names.Length)]));
-            return userInfo == null ? string.Empty : userInfo.shortname;
+            return TDUserInfoTable.GetData(int.Parse(names[RandomHelper.Range(0, names.Length)])).shortname;
         }
     }
 }

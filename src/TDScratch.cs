@@ -27,23 +27,14 @@ namespace SydaTia.Game
         /// </summary>
         public void Reset()
         {
-            m_Others = new List<int>();
-            if (string.IsNullOrEmpty(m_Img_Other))
-            {
-                return;
-            }
             m_Others = Helper.String2ListInt(m_Img_Other, ",");
         }
 
         /// <summary>
-        /// A random symbol id from img_Other; the row's target symbol when the column is empty.
+        /// A random symbol id from img_Other.
         /// </summary>
         public int GetRandomOtherShow()
         {
-            if (m_Others.Count <= 0)
-            {
-                return m_Img_Taget;
-            }
             return m_Others[RandomHelper.Range(0, m_Others.Count)];
         }
 

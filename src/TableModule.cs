@@ -4,8 +4,8 @@ using Ixberex;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Loads every table from Resources/Config/<table name>.txt when the module wakes, then
-    /// reports isTableLoadFinish to LoadTableNode.
+    /// Loads every table from Resources/Config/{table name}.txt when the module wakes; LoadTableNode
+    /// waits for isTableLoadFinish.
     /// </summary>
     public class TableModule : AbstractModule
     {

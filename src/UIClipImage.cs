@@ -17,10 +17,7 @@ namespace SydaTia.Game
             RectTransform rectSelf = GetComponent<RectTransform>();
             rectSelf.position = rect.position + offset;
             rectSelf.sizeDelta = rect.sizeDelta * scale;
-            if (!gameObject.activeSelf)
-            {
-                gameObject.SetActive(true);
-            }
+            gameObject.SetActive(true);
         }
     }
 }

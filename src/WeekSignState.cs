@@ -35,14 +35,10 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Signs today once; a second call on the same day changes nothing.
+        /// Signs today; a second call on the same day writes the same values again.
         /// </summary>
         public void Sign()
         {
-            if (!isSignAble)
-            {
-                return;
-            }
             GameData data = GameData.data;
             data.m_SignDayCount = signAbleIndex + 1;
             data.m_LastSignDayNum = GetTodayNum();
