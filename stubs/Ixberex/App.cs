@@ -107,9 +107,7 @@ namespace Ixberex
         public void StartProcess(Action onFinish)
         {
             m_OnFinish = onFinish;
-            m_Nodes.Clear();
             InitExechuteContainer();
-            m_Index = -1;
             AppLoopMgr.S.onUpdate += OnUpdate;
             MoveNext();
         }
@@ -138,10 +136,6 @@ namespace Ixberex
 
         private void OnUpdate()
         {
-            if (m_Index < 0 || m_Index >= m_Nodes.Count)
-            {
-                return;
-            }
             ExecuteNode node = m_Nodes[m_Index];
             node.OnExecute();
             if (node.isFinish)

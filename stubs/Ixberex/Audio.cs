@@ -10,8 +10,6 @@ namespace Ixberex
         private const string MUSIC_KEY = "AudioMgr_MusicEnable";
         private const string SOUND_KEY = "AudioMgr_SoundEnable";
 
-        public string currentBg;
-
         public bool isMusicEnable
         {
             get { return PlayerPrefs.GetInt(MUSIC_KEY, 1) == 1; }
@@ -38,7 +36,6 @@ namespace Ixberex
 
         public void PlayBg(string bgName, bool loop = true)
         {
-            currentBg = bgName;
         }
     }
 

@@ -59,17 +59,9 @@ namespace Ixberex
         public static void Load()
         {
             m_Data = null;
-            string path = filePath;
-            if (File.Exists(path))
+            if (File.Exists(filePath))
             {
-                try
-                {
-                    m_Data = JsonMapper.ToObject<T>(File.ReadAllText(path));
-                }
-                catch (Exception e)
-                {
-                    Log.e("[DataClassHandler] cannot read " + path + ": " + e.Message);
-                }
+                m_Data = JsonMapper.ToObject<T>(File.ReadAllText(filePath));
             }
             if (m_Data == null)
             {
@@ -84,14 +76,8 @@ namespace Ixberex
             {
                 return;
             }
-            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             File.WriteAllText(filePath, JsonMapper.ToJson(m_Data));
             DataDirtyRecorder.isAnyDirty = false;
-        }
-
-        public static void SetDataDirty()
-        {
-            DataDirtyRecorder.isAnyDirty = true;
         }
 
         public static void EnableAutoSave()

@@ -31,10 +31,6 @@ namespace Ixberex
 
         public bool Register<T>(T key, OnEvent fun)
         {
-            if (fun == null)
-            {
-                return false;
-            }
             List<OnEvent> list;
             if (!m_Listeners.TryGetValue(key, out list))
             {
@@ -58,19 +54,18 @@ namespace Ixberex
             }
         }
 
-        public bool Send<T>(T key, params object[] param)
+        public void Send<T>(T key, params object[] param)
         {
             List<OnEvent> list;
-            if (!m_Listeners.TryGetValue(key, out list) || list.Count == 0)
+            if (!m_Listeners.TryGetValue(key, out list))
             {
-                return false;
+                return;
             }
             int intKey = Convert.ToInt32(key);
             foreach (OnEvent fun in list.ToArray())
             {
                 fun(intKey, param);
             }
-            return true;
         }
     }
 }

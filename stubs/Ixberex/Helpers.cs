@@ -196,11 +196,6 @@ namespace Ixberex
             return com;
         }
 
-        public static T AddMissingComponent<T>(this Component com) where T : Component
-        {
-            return com.gameObject.AddMissingComponent<T>();
-        }
-
         public static Coroutine CallWithDelay(this MonoBehaviour mono, Action action, float delay)
         {
             return mono.StartCoroutine(DelayCall(action, delay));
@@ -263,7 +258,7 @@ namespace Ixberex
         /// <summary>Groups the integer digits by groupLength with commas: "1234567.5" -> "1,234,567.5".</summary>
         public static string Convert2CurrencyFormat(this string number, int groupLength)
         {
-            if (string.IsNullOrEmpty(number) || groupLength <= 0)
+            if (string.IsNullOrEmpty(number))
             {
                 return number;
             }

@@ -22,7 +22,6 @@ namespace Ixberex
         private Action<Transform, int> m_CellRenderer;
         private GameObject m_Template;
         private readonly List<GameObject> m_Cells = new List<GameObject>();
-        private int m_DataCount;
 
         public void SetCellRenderer(Action<Transform, int> renderer)
         {
@@ -38,9 +37,7 @@ namespace Ixberex
                 Log.w("[IUListView] no cell template under " + name);
                 return;
             }
-            m_DataCount = count;
-            RectTransform trs = m_Template.transform as RectTransform;
-            float height = trs != null ? trs.sizeDelta.y : 100f;
+            float height = ((RectTransform)m_Template.transform).sizeDelta.y;
             for (int i = 0; i < count; i++)
             {
                 if (i >= m_Cells.Count)
@@ -64,10 +61,6 @@ namespace Ixberex
 
         public Transform GetCellRootByIndex(int index)
         {
-            if (index < 0 || index >= m_DataCount || index >= m_Cells.Count)
-            {
-                return null;
-            }
             return m_Cells[index].transform;
         }
 

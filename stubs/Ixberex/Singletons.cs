@@ -25,11 +25,6 @@ namespace Ixberex
             }
         }
 
-        public static T Instance
-        {
-            get { return S; }
-        }
-
         public virtual void OnSingletonInit()
         {
         }
@@ -42,7 +37,6 @@ namespace Ixberex
     public class TMonoSingleton<T> : MonoBehaviour where T : TMonoSingleton<T>
     {
         private static T s_Instance;
-        private bool m_SingletonInited;
 
         public static T S
         {
@@ -57,11 +51,7 @@ namespace Ixberex
                         Object.DontDestroyOnLoad(go);
                         s_Instance = go.AddComponent<T>();
                     }
-                    if (!s_Instance.m_SingletonInited)
-                    {
-                        s_Instance.m_SingletonInited = true;
-                        s_Instance.OnSingletonInit();
-                    }
+                    s_Instance.OnSingletonInit();
                 }
                 return s_Instance;
             }

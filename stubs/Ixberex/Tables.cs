@@ -35,7 +35,7 @@ namespace Ixberex
 
         public DataStreamReader(byte[] fileData)
         {
-            string text = fileData == null ? string.Empty : Encoding.UTF8.GetString(fileData);
+            string text = Encoding.UTF8.GetString(fileData);
             text = text.TrimStart('\uFEFF');
             string[] lines = text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
             foreach (string line in lines)
@@ -53,10 +53,6 @@ namespace Ixberex
                 {
                     m_Rows.Add(cells);
                 }
-            }
-            if (m_Header == null)
-            {
-                m_Header = new string[0];
             }
         }
 

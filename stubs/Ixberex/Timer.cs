@@ -80,10 +80,7 @@ namespace Ixberex
                     }
                     try
                     {
-                        if (item.callback != null)
-                        {
-                            item.callback(item.count);
-                        }
+                        item.callback(item.count);
                     }
                     catch (Exception e)
                     {

@@ -41,9 +41,7 @@ namespace Ixberex
         /// <summary>"{0}" takes the registered path; a leading "Resources/" is stripped by the loader.</summary>
         public static string PREFIX_PATH = "Resources/UI/Panels/{0}";
 
-        public object uiID;
         public string path;
-        public bool isABMode;
     }
 
     public class PageData
@@ -55,19 +53,15 @@ namespace Ixberex
     public static class UIDataTable
     {
         private static readonly Dictionary<object, PanelData> s_Panels = new Dictionary<object, PanelData>();
-        private static bool s_ABMode;
 
         public static void SetABMode(bool abMode)
         {
-            s_ABMode = abMode;
         }
 
         public static void AddPanelData<T>(T uiID, Type panelClass, string path, bool keepCache = true, int cacheCount = 0)
         {
             PanelData data = new PanelData();
-            data.uiID = uiID;
             data.path = path;
-            data.isABMode = s_ABMode;
             s_Panels[uiID] = data;
         }
 
@@ -87,20 +81,13 @@ namespace Ixberex
 
         internal void InitParts()
         {
-            rootCanvas = gameObject.AddMissingComponent<Canvas>();
-            CanvasScaler scaler = gameObject.AddMissingComponent<CanvasScaler>();
+            rootCanvas = gameObject.AddComponent<Canvas>();
+            CanvasScaler scaler = gameObject.AddComponent<CanvasScaler>();
             scaler.referenceResolution = new Vector2(1080, 1920);
-            gameObject.AddMissingComponent<GraphicRaycaster>();
-            if (uiCamera == null)
-            {
-                uiCamera = GetComponentInChildren<Camera>();
-            }
-            if (uiCamera == null)
-            {
-                GameObject cam = new GameObject("UICamera");
-                cam.transform.SetParent(transform, false);
-                uiCamera = cam.AddComponent<Camera>();
-            }
+            gameObject.AddComponent<GraphicRaycaster>();
+            GameObject cam = new GameObject("UICamera");
+            cam.transform.SetParent(transform, false);
+            uiCamera = cam.AddComponent<Camera>();
             rootCanvas.worldCamera = uiCamera;
         }
     }
@@ -122,13 +109,9 @@ namespace Ixberex
             {
                 if (m_UIRoot == null)
                 {
-                    m_UIRoot = Object.FindObjectOfType<UIRoot>();
-                    if (m_UIRoot == null)
-                    {
-                        GameObject go = new GameObject("UIRoot");
-                        Object.DontDestroyOnLoad(go);
-                        m_UIRoot = go.AddComponent<UIRoot>();
-                    }
+                    GameObject go = new GameObject("UIRoot");
+                    Object.DontDestroyOnLoad(go);
+                    m_UIRoot = go.AddComponent<UIRoot>();
                     m_UIRoot.InitParts();
                 }
                 return m_UIRoot;
@@ -142,11 +125,7 @@ namespace Ixberex
             set
             {
                 m_TopPanelHideMask = value;
-                GraphicRaycaster raycaster = uiRoot.GetComponent<GraphicRaycaster>();
-                if (raycaster != null)
-                {
-                    raycaster.enabled = value != PanelHideMask.UnInteractive;
-                }
+                uiRoot.GetComponent<GraphicRaycaster>().enabled = value != PanelHideMask.UnInteractive;
             }
         }
 

@@ -10,7 +10,6 @@ using UnityEngine;
 /// </summary>
 public class ScratchCardController : MonoBehaviour
 {
-    private Camera m_Camera;
     private bool m_WasHeld;
     private float m_LastX;
     private float m_LastY;
@@ -18,7 +17,6 @@ public class ScratchCardController : MonoBehaviour
     /// <summary>The camera showing the card; screen and UI units are the same here, so it is only kept.</summary>
     public void Init(Camera cam)
     {
-        m_Camera = cam;
     }
 
     /// <summary>Starts the card again with nothing erased.</summary>
@@ -43,7 +41,7 @@ public class ScratchCardController : MonoBehaviour
             float width = rect.sizeDelta.x * scale.x;
             float height = rect.sizeDelta.y * scale.y;
             bool over = Math.Abs(mouse.x - center.x) <= width / 2f && Math.Abs(mouse.y - center.y) <= height / 2f;
-            if (main != null && main.CanScratch && progress != null && over && width > 0f && progress.Progress < 1f)
+            if (main.CanScratch && over && width > 0f && progress.Progress < 1f)
             {
                 progress.SetProgress(progress.Progress + (float)Math.Sqrt(dx * dx + dy * dy) / (2f * width));
             }

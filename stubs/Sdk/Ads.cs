@@ -1,13 +1,10 @@
 // Stand-in for the ads SDK (AdsMgr, AdDisplayer): every ad is ready, a shown ad reports shown and rewarded on the next frame.
 using System;
-using System.Collections.Generic;
 
 namespace Ixberex
 {
     public class AdInterface
     {
-        public string name;
-
         public bool isAdReady
         {
             get { return true; }
@@ -16,8 +13,6 @@ namespace Ixberex
 
     public class AdsMgr : TSingleton<AdsMgr>
     {
-        private readonly Dictionary<string, AdInterface> m_Ads = new Dictionary<string, AdInterface>();
-
         public void InitAllAdData()
         {
             Log.i("[Ads] init");
@@ -25,14 +20,7 @@ namespace Ixberex
 
         public AdInterface GetAdInterface(string adName)
         {
-            AdInterface ad;
-            if (!m_Ads.TryGetValue(adName, out ad))
-            {
-                ad = new AdInterface();
-                ad.name = adName;
-                m_Ads.Add(adName, ad);
-            }
-            return ad;
+            return new AdInterface();
         }
     }
 
@@ -40,7 +28,6 @@ namespace Ixberex
     public class AdDisplayer
     {
         private Action<bool, bool, string> m_Callback;
-        private bool m_ForceShow;
         private string m_PlacementID = string.Empty;
 
         public static AdDisplayer Builder()
@@ -56,7 +43,6 @@ namespace Ixberex
 
         public AdDisplayer SetForceShow(bool force)
         {
-            m_ForceShow = force;
             return this;
         }
 

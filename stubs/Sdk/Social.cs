@@ -5,7 +5,6 @@ namespace Ixberex
 {
     public class SocialUserInfo
     {
-        public string userID;
         public string userName;
     }
 
@@ -21,7 +20,7 @@ namespace Ixberex
 
         public string selfUserID
         {
-            get { return selfUserInfo != null ? selfUserInfo.userID : string.Empty; }
+            get { return string.Empty; }
         }
 
         public void PromptForLogin()

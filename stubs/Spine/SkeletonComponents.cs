@@ -50,7 +50,6 @@ namespace Spine.Unity
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material(Shader.Find("Spine/SkeletonGraphic"))); }
-            set { m_Material = value; }
         }
 
         private void Update()

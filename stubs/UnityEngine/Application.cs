@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): Debug, Application, Screen and PlayerPrefs.
+// Stand-in for Unity's engine (UnityEngine): Debug, Application and PlayerPrefs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,17 +14,9 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Console.WriteLine("[Error] " + exception); }
     }
 
-    public enum RuntimePlatform
-    {
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-    }
-
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2,
     }
 
@@ -44,13 +36,9 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-
         public static string version { get { return "1.0.0"; } }
 
         public static bool runInBackground { get; set; }
-
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         /// <summary>Logged; the host sees EngineHost.quitRequested and ends.</summary>
         public static void Quit()
@@ -58,12 +46,6 @@ namespace UnityEngine
             Debug.Log("Application.Quit");
             EngineLoop.s_QuitRequested = true;
         }
-    }
-
-    public static class Screen
-    {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
     }
 
     /// <summary>Kept in &lt;persistentDataPath&gt;/PlayerPrefs.json, loaded at first use, written by Save().</summary>
@@ -86,7 +68,7 @@ namespace UnityEngine
                         foreach (string k in d.Keys)
                         {
                             JsonData v = d[k];
-                            s_Values[k] = v.IsInt ? (object)(int)v : v.IsLong ? (object)(int)(long)v : v.IsDouble ? (object)(float)(double)v : (string)v;
+                            s_Values[k] = v.IsInt ? (object)(int)v : (string)v;
                         }
                     }
                 }
@@ -96,12 +78,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
 
         public static void Save()
         {
@@ -111,7 +89,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, object> kv in s_Values)
             {
                 if (kv.Value is int i) d[kv.Key] = i;
-                else if (kv.Value is float f) d[kv.Key] = (double)f;
                 else d[kv.Key] = (string)kv.Value;
             }
             File.WriteAllText(FilePath, d.ToJson());

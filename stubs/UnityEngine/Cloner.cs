@@ -17,12 +17,9 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, List<FieldInfo>> s_Fields = new Dictionary<Type, List<FieldInfo>>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Tuple<Vector3, Quaternion> placement)
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcRoot == null) return CloneAsset(original);
-
+            GameObject srcRoot = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             bool oldTemplate = EngineLoop.s_BuildingTemplate;
             EngineLoop.s_BuildingTemplate = true;
@@ -43,20 +40,10 @@ namespace UnityEngine
             root.m_Template = false;
             Transform t = root.transform;
             t.m_Parent = null;
-            if (placement != null)
-            {
-                t.localPosition = placement.Item1;
-                t.localRotation = placement.Item2;
-            }
             bool keepActive = root.m_ActiveSelf;
             root.m_ActiveSelf = false;
             if (parent != null) t.SetParent(parent, worldPositionStays);
             else EngineLoop.s_Roots.Add(root);
-            if (placement != null && parent != null)
-            {
-                t.position = placement.Item1;
-                t.rotation = placement.Item2;
-            }
             root.SetActive(keepActive);
             return map[original];
         }
@@ -66,8 +53,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name);
             go.m_Template = false;
             go.m_ActiveSelf = src.m_ActiveSelf;
-            go.layer = src.layer;
-            go.tag = src.tag;
             map[src] = go;
             RectTransform st = (RectTransform)src.transform, dt = (RectTransform)go.transform;
             map[st] = dt;
@@ -77,7 +62,6 @@ namespace UnityEngine
             dt.sizeDelta = st.sizeDelta;
             dt.anchorMin = st.anchorMin;
             dt.anchorMax = st.anchorMax;
-            dt.pivot = st.pivot;
             if (parent != null)
             {
                 dt.m_Parent = parent;
@@ -95,14 +79,6 @@ namespace UnityEngine
             }
             foreach (Transform ch in src.transform.m_Children) CopyTree(ch.gameObject, dt, map);
             return go;
-        }
-
-        private static Object CloneAsset(Object original)
-        {
-            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            foreach (FieldInfo f in Fields(original.GetType())) f.SetValue(copy, f.GetValue(original));
-            copy.name = original.name + "(Clone)";
-            return copy;
         }
 
         /// <summary>The fields that an Instantiate copies (see class comment).</summary>

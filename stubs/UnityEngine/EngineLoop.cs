@@ -79,8 +79,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
 
         internal static int s_FrameCount;
-        internal static double s_Time, s_UnscaledTime;
-        internal static float s_TimeScale = 1f;
+        internal static double s_Time;
         internal static bool s_PendingDown, s_PointerDown, s_PrevDown;
         internal static Vector3 s_PendingPos, s_PointerPos;
         internal static HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
@@ -316,7 +315,7 @@ namespace UnityEngine
         #region coroutines
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { m_Owner = mb, m_Root = routine };
+            Coroutine co = new Coroutine { m_Owner = mb };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
@@ -363,7 +362,7 @@ namespace UnityEngine
                 co.m_Wait = cur;
                 co.m_Frame = s_FrameCount + (cur is WaitForEndOfFrame && s_InEndOfFrame ? 1 : 0);
                 if (cur is WaitForSeconds w) co.m_Until = (float)(s_Time + w.m_Seconds);
-                else if (cur is WaitForSecondsRealtime r) co.m_Until = (float)(s_UnscaledTime + r.m_Seconds);
+                else if (cur is WaitForSecondsRealtime r) co.m_Until = (float)(s_Time + r.m_Seconds);
                 return;
             }
         }
@@ -382,8 +381,7 @@ namespace UnityEngine
                 bool ready;
                 if (w is WaitForEndOfFrame) ready = endOfFrame && s_FrameCount >= co.m_Frame;
                 else if (endOfFrame) ready = false;
-                else if (w is WaitForSeconds) ready = s_FrameCount > co.m_Frame && s_Time + 1e-4 >= co.m_Until;
-                else if (w is WaitForSecondsRealtime) ready = s_FrameCount > co.m_Frame && s_UnscaledTime + 1e-4 >= co.m_Until;
+                else if (w is WaitForSeconds || w is WaitForSecondsRealtime) ready = s_FrameCount > co.m_Frame && s_Time + 1e-4 >= co.m_Until;
                 else if (w is Coroutine other) ready = other.m_Done;
                 else ready = s_FrameCount > co.m_Frame;
                 if (ready) Step(co);
@@ -396,15 +394,14 @@ namespace UnityEngine
         internal static void Frame()
         {
             s_FrameCount++;
-            s_Time += kFrame * s_TimeScale;
-            s_UnscaledTime += kFrame;
+            s_Time += kFrame;
             s_PrevDown = s_PointerDown;
             s_PointerDown = s_PendingDown;
             s_PointerPos = s_PendingPos;
             s_Keys = s_PendingKeys;
             s_PendingKeys = new HashSet<KeyCode>();
 
-            Physics.Step(kFrame * s_TimeScale);
+            Physics.Step(kFrame);
             EventSystems.EventSystem.ProcessPointer();
 
             bool any = true;
@@ -442,13 +439,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime { get { return EngineLoop.kFrame * EngineLoop.s_TimeScale; } }
+        public static float deltaTime { get { return EngineLoop.kFrame; } }
         public static float unscaledDeltaTime { get { return EngineLoop.kFrame; } }
-        public static float time { get { return (float)EngineLoop.s_Time; } }
-        public static float unscaledTime { get { return (float)EngineLoop.s_UnscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)EngineLoop.s_UnscaledTime; } }
-        public static int frameCount { get { return EngineLoop.s_FrameCount; } }
-        public static float timeScale { get { return EngineLoop.s_TimeScale; } set { EngineLoop.s_TimeScale = value; } }
     }
 
     public static class Input
@@ -463,10 +455,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
@@ -24,7 +23,6 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     public struct RaycastResult
@@ -37,22 +35,18 @@ namespace UnityEngine.EventSystems
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, d) => h.OnPointerDown((PointerEventData)d); } }
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, d) => h.OnPointerUp((PointerEventData)d); } }
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, d) => h.OnPointerClick((PointerEventData)d); } }
         public static EventFunction<IBeginDragHandler> beginDragHandler { get { return (h, d) => h.OnBeginDrag((PointerEventData)d); } }
         public static EventFunction<IDragHandler> dragHandler { get { return (h, d) => h.OnDrag((PointerEventData)d); } }
         public static EventFunction<IEndDragHandler> endDragHandler { get { return (h, d) => h.OnEndDrag((PointerEventData)d); } }
 
-        /// <summary>Calls the handler on every active component of the object that implements T; false if none.</summary>
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        /// <summary>Calls the handler on every active component of the object that implements T.</summary>
+        public static void Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
-            if (target == null) return false;
-            bool any = false;
             foreach (Component c in target.m_Components.ToArray())
             {
                 if (!(c is T h) || c.m_Destroyed) continue;
                 if (c is Behaviour b && !b.isActiveAndEnabled) continue;
-                any = true;
                 try
                 {
                     functor(h, eventData);
@@ -62,7 +56,6 @@ namespace UnityEngine.EventSystems
                     Debug.LogException(e);
                 }
             }
-            return any;
         }
 
         /// <summary>The first object from go upwards that has an active T handler.</summary>
@@ -86,21 +79,21 @@ namespace UnityEngine.EventSystems
     /// </summary>
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; }
 
-        private static GameObject s_Press, s_Click, s_Drag;
+        private static GameObject s_Click, s_Drag;
         private static bool s_Dragging;
         private static Vector2 s_PressPos, s_LastPos;
 
-        internal static GameObject RaycastTop(Vector2 pos, Transform under)
+        private static GameObject RaycastTop(Vector2 pos)
         {
             List<GameObject> all = EngineLoop.AllSceneObjects();
             for (int i = all.Count - 1; i >= 0; i--)
             {
                 GameObject go = all[i];
-                if (!go.activeInHierarchy || (under != null && !go.transform.IsChildOf(under))) continue;
+                if (!go.activeInHierarchy) continue;
                 Graphic g = go.GetComponent<Graphic>();
-                if (g == null || !g.isActiveAndEnabled || !g.raycastTarget || !EngineHost.Reachable(go, true)) continue;
+                if (g == null || !g.isActiveAndEnabled || !EngineHost.Reachable(go, true)) continue;
                 if (((RectTransform)go.transform).ContainsScreenPoint(pos)) return go;
             }
             return null;
@@ -109,14 +102,11 @@ namespace UnityEngine.EventSystems
         internal static void ProcessPointer()
         {
             Vector2 pos = Input.mousePosition;
-            PointerEventData data = new PointerEventData(current) { position = pos, pressPosition = s_PressPos, delta = pos - s_LastPos };
+            PointerEventData data = new PointerEventData(current) { position = pos, delta = pos - s_LastPos };
             if (Input.GetMouseButtonDown(0))
             {
                 s_PressPos = pos;
-                data.pressPosition = pos;
-                GameObject hit = RaycastTop(pos, null);
-                s_Press = ExecuteEvents.GetEventHandler<IPointerDownHandler>(hit);
-                if (s_Press != null) ExecuteEvents.Execute(s_Press, data, ExecuteEvents.pointerDownHandler);
+                GameObject hit = RaycastTop(pos);
                 s_Click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit);
                 s_Drag = ExecuteEvents.GetEventHandler<IDragHandler>(hit) ?? ExecuteEvents.GetEventHandler<IBeginDragHandler>(hit);
                 s_Dragging = false;
@@ -132,16 +122,15 @@ namespace UnityEngine.EventSystems
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                if (s_Press != null) ExecuteEvents.Execute(s_Press, data, ExecuteEvents.pointerUpHandler);
                 if (s_Dragging)
                 {
                     ExecuteEvents.Execute(s_Drag, data, ExecuteEvents.endDragHandler);
                 }
-                else if (s_Click != null && s_Click == ExecuteEvents.GetEventHandler<IPointerClickHandler>(RaycastTop(pos, null)))
+                else if (s_Click != null && s_Click == ExecuteEvents.GetEventHandler<IPointerClickHandler>(RaycastTop(pos)))
                 {
                     ExecuteEvents.Execute(s_Click, data, ExecuteEvents.pointerClickHandler);
                 }
-                s_Press = s_Click = s_Drag = null;
+                s_Click = s_Drag = null;
                 s_Dragging = false;
             }
             s_LastPos = pos;

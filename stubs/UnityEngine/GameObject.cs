@@ -12,10 +12,6 @@ namespace UnityEngine
         internal bool m_Template;
         private RectTransform m_Transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -26,18 +22,7 @@ namespace UnityEngine
             if (!m_Template) EngineLoop.s_Roots.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return m_Transform; } }
-
-        public int layer { get; set; }
-
-        public string tag { get; set; } = "Untagged";
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public GameObject gameObject { get { return this; } }
 
@@ -144,25 +129,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.parent)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return list.ToArray();
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineLoop.AllSceneObjects())
-            {
-                if (go.name == name && go.activeInHierarchy) return go;
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -175,10 +141,6 @@ namespace UnityEngine
 
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-
-        public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
-
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
@@ -190,8 +152,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
     }
 
     public class Behaviour : Component

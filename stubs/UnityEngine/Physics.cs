@@ -29,7 +29,7 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>World units are UI pixels, so gravity is 9.81 m/s² at 100 units a metre.</summary>
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -981f, 0f);
+        private static readonly Vector3 gravity = new Vector3(0f, -981f, 0f);
 
         private static readonly HashSet<long> s_Touching = new HashSet<long>();
 

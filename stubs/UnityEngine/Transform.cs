@@ -1,11 +1,10 @@
 // Stand-in for Unity's engine (UnityEngine): Transform and RectTransform (parenting, sibling order, local/world position, rotation, scale).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -16,19 +15,13 @@ namespace UnityEngine
 
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get { return m_Parent; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return m_Parent; } }
 
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
-
-        public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
         public Vector3 position
         {
@@ -58,12 +51,6 @@ namespace UnityEngine
         {
             get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
         }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -106,8 +93,6 @@ namespace UnityEngine
             if (!was && now) EngineLoop.Activate(go);
             else if (was && !now) EngineLoop.Deactivate(go);
         }
-
-        private List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : null; } }
 
         public int GetSiblingIndex()
         {
@@ -158,16 +143,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers);
-        }
-
-        public void Translate(Vector3 v)
-        {
-            position = position + rotation * v;
-        }
     }
 
     /// <summary>Every GameObject's transform. Rect = world position ± sizeDelta * lossyScale / 2.</summary>
@@ -178,16 +153,6 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); } }
 
         /// <summary>True when the screen point lies inside this object's world rect.</summary>
         internal bool ContainsScreenPoint(Vector2 p)

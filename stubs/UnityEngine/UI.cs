@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 }
 
@@ -18,8 +17,6 @@ namespace UnityEngine
     {
         public int left { get; set; }
         public int right { get; set; }
-        public int top { get; set; }
-        public int bottom { get; set; }
     }
 }
 
@@ -28,26 +25,16 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         private Color m_Color = Color.white;
-        private bool m_RaycastTarget = true;
-        private Material m_Material;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
-        public virtual Material material { get { return m_Material ?? (m_Material = new Material(null)); } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private Sprite m_Sprite;
-        private float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         public float preferredWidth { get { return m_Sprite == null ? 0f : m_Sprite.rect.width; } }
 
         /// <summary>Sizes the rect to the sprite's size.</summary>
@@ -57,39 +44,30 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
-        private Texture m_Texture;
-
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string m_Text = "";
         private int m_FontSize = 14;
         private TextAnchor m_Alignment;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
 
         /// <summary>Estimated: half the font size per character.</summary>
         public float preferredWidth { get { return m_Text.Length * m_FontSize * 0.5f; } }
     }
 
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler
     {
         private bool m_Interactable = true;
-        private Graphic m_TargetGraphic;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic ?? (m_TargetGraphic = GetComponent<Graphic>()); } set { m_TargetGraphic = value; } }
-        public Image image { get { return targetGraphic as Image; } set { m_TargetGraphic = value; } }
 
-        public virtual bool IsInteractable() { return m_Interactable; }
         public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
     }
 
     /// <summary>A click (pointer click event) invokes onClick when the button is active, enabled and interactable.</summary>
@@ -103,36 +81,20 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable()) return;
+            if (!isActiveAndEnabled || !interactable) return;
             m_OnClick.Invoke();
         }
     }
 
-    /// <summary>A click flips isOn (a toggle in a group without allowSwitchOff stays on); changes fire onValueChanged.</summary>
+    /// <summary>A click flips isOn; changes fire onValueChanged.</summary>
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
         private bool m_IsOn;
-        private ToggleGroup m_Group;
         private ToggleEvent m_OnValueChanged = new ToggleEvent();
 
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null) m_Group.m_Toggles.Remove(this);
-                m_Group = value;
-                if (m_Group != null)
-                {
-                    m_Group.m_Toggles.Add(this);
-                    if (m_IsOn) m_Group.NotifyToggleOn(this);
-                }
-            }
-        }
 
         public bool isOn
         {
@@ -140,47 +102,15 @@ namespace UnityEngine.UI
             set
             {
                 if (m_IsOn == value) return;
-                if (!value && m_Group != null && !m_Group.allowSwitchOff && m_Group.IsOnlyOn(this)) return;
                 m_IsOn = value;
-                if (value && m_Group != null) m_Group.NotifyToggleOn(this);
                 m_OnValueChanged.Invoke(value);
             }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable()) return;
+            if (!isActiveAndEnabled || !interactable) return;
             isOn = !isOn;
-        }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        internal readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
-
-        public void NotifyToggleOn(Toggle toggle)
-        {
-            foreach (Toggle t in m_Toggles.ToArray())
-            {
-                if (t != toggle && t.isOn)
-                {
-                    bool keep = allowSwitchOff;
-                    allowSwitchOff = true;
-                    t.isOn = false;
-                    allowSwitchOff = keep;
-                }
-            }
-        }
-
-        internal bool IsOnlyOn(Toggle toggle)
-        {
-            foreach (Toggle t in m_Toggles)
-            {
-                if (t != toggle && t.isOn) return false;
-            }
-            return true;
         }
     }
 
@@ -194,17 +124,15 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         private RectTransform m_Content;
-        private bool m_Horizontal = true, m_Vertical = true, m_Dragging;
+        private bool m_Vertical = true, m_Dragging;
         private Vector2 m_Normalized = new Vector2(0f, 1f);
         private Vector2 m_Velocity;
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Vector2 normalizedPosition { get { return m_Normalized; } set { SetNormalized(value); } }
         public float horizontalNormalizedPosition { get { return m_Normalized.x; } set { SetNormalized(new Vector2(value, m_Normalized.y)); } }
         public float verticalNormalizedPosition { get { return m_Normalized.y; } set { SetNormalized(new Vector2(m_Normalized.x, value)); } }
 
@@ -227,7 +155,7 @@ namespace UnityEngine.UI
             {
                 Vector2 view = ((RectTransform)transform).sizeDelta, c = m_Content.sizeDelta, s = Scrollable;
                 Vector3 p = m_Content.localPosition;
-                float x = m_Horizontal ? -view.x / 2f + c.x / 2f - v.x * s.x : p.x;
+                float x = -view.x / 2f + c.x / 2f - v.x * s.x;
                 float y = m_Vertical ? view.y / 2f - c.y / 2f + (1f - v.y) * s.y : p.y;
                 m_Content.localPosition = new Vector3(x, y, p.z);
             }
@@ -238,7 +166,7 @@ namespace UnityEngine.UI
         {
             Vector2 s = Scrollable;
             Vector2 n = m_Normalized;
-            if (m_Horizontal && s.x > 0f) n.x -= delta.x / s.x;
+            if (s.x > 0f) n.x -= delta.x / s.x;
             if (m_Vertical && s.y > 0f) n.y -= delta.y / s.y;
             SetNormalized(n);
         }
@@ -252,7 +180,7 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData)
         {
             Vector2 d = eventData.delta;
-            m_Velocity = new Vector2(m_Horizontal ? d.x : 0f, m_Vertical ? d.y : 0f) / Time.unscaledDeltaTime;
+            m_Velocity = new Vector2(d.x, m_Vertical ? d.y : 0f) / Time.unscaledDeltaTime;
             MoveBy(d);
         }
 
@@ -271,32 +199,21 @@ namespace UnityEngine.UI
         }
     }
 
-    public class BaseMeshEffect : UIBehaviour
-    {
-    }
-
-    public class Shadow : BaseMeshEffect
-    {
-    }
-
-    public class Outline : Shadow
+    public class Outline : UIBehaviour
     {
     }
 
     /// <summary>
-    /// Places the active children in a row (left to right) or column (top to bottom) from the rect's edge
-    /// after padding, and sizes itself along that axis to fit them. Runs every LateUpdate and on
-    /// LayoutRebuilder.ForceRebuildLayoutImmediate.
+    /// Places the active children in a row (left to right) from the rect's left edge after padding, and
+    /// sizes its width to fit them. Runs every LateUpdate and on LayoutRebuilder.ForceRebuildLayoutImmediate.
     /// </summary>
-    public abstract class HorizontalOrVerticalLayoutGroup : UIBehaviour
+    public class HorizontalLayoutGroup : UIBehaviour
     {
         private RectOffset m_Padding = new RectOffset();
         private float m_Spacing;
 
         public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
         public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
-
-        protected abstract bool Horizontal { get; }
 
         internal void Arrange()
         {
@@ -306,26 +223,17 @@ namespace UnityEngine.UI
             {
                 if (t.gameObject.activeSelf) kids.Add((RectTransform)t);
             }
-            float total = Horizontal ? m_Padding.left + m_Padding.right : m_Padding.top + m_Padding.bottom;
-            foreach (RectTransform k in kids) total += Horizontal ? k.sizeDelta.x * k.localScale.x : k.sizeDelta.y * k.localScale.y;
+            float total = m_Padding.left + m_Padding.right;
+            foreach (RectTransform k in kids) total += k.sizeDelta.x * k.localScale.x;
             total += Math.Max(0, kids.Count - 1) * m_Spacing;
-            self.sizeDelta = Horizontal ? new Vector2(total, self.sizeDelta.y) : new Vector2(self.sizeDelta.x, total);
-            float cursor = Horizontal ? -total / 2f + m_Padding.left : total / 2f - m_Padding.top;
+            self.sizeDelta = new Vector2(total, self.sizeDelta.y);
+            float cursor = -total / 2f + m_Padding.left;
             foreach (RectTransform k in kids)
             {
                 Vector3 p = k.localPosition;
-                if (Horizontal)
-                {
-                    float w = k.sizeDelta.x * k.localScale.x;
-                    k.localPosition = new Vector3(cursor + w / 2f, p.y, p.z);
-                    cursor += w + m_Spacing;
-                }
-                else
-                {
-                    float h = k.sizeDelta.y * k.localScale.y;
-                    k.localPosition = new Vector3(p.x, cursor - h / 2f, p.z);
-                    cursor -= h + m_Spacing;
-                }
+                float w = k.sizeDelta.x * k.localScale.x;
+                k.localPosition = new Vector3(cursor + w / 2f, p.y, p.z);
+                cursor += w + m_Spacing;
             }
         }
 
@@ -335,22 +243,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override bool Horizontal { get { return true; } }
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override bool Horizontal { get { return false; } }
-    }
-
     public static class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
         {
             if (layoutRoot == null) return;
-            foreach (HorizontalOrVerticalLayoutGroup g in layoutRoot.GetComponentsInChildren<HorizontalOrVerticalLayoutGroup>())
+            foreach (HorizontalLayoutGroup g in layoutRoot.GetComponentsInChildren<HorizontalLayoutGroup>())
             {
                 g.Arrange();
             }
@@ -375,7 +273,7 @@ namespace UnityEngine.UI
                 GameObject go = all[i];
                 if (!go.activeInHierarchy || !go.transform.IsChildOf(transform)) continue;
                 Graphic g = go.GetComponent<Graphic>();
-                if (g != null && g.isActiveAndEnabled && g.raycastTarget && ((RectTransform)go.transform).ContainsScreenPoint(eventData.position))
+                if (g != null && g.isActiveAndEnabled && ((RectTransform)go.transform).ContainsScreenPoint(eventData.position))
                 {
                     resultAppendList.Add(new RaycastResult { gameObject = go });
                 }
