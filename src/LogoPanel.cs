@@ -48,7 +48,7 @@ namespace SydaTia.Game
         {
             //2秒后切入login或登陆界面
             yield return new WaitForSeconds(2f);
-            // With a Facebook session the login panel is skipped. Otherwise the sign-in screen (SigninPanel) takes over.
+            // With a Facebook session the login panel is skipped. Otherwise SigninPanel takes over.
             if (TSingleton<FacebookSocialAdapter>.S.isLoggedIn)
             {
                 TSingleton<FacebookSocialAdapter>.S.RefreshSelfPlayerInfo();
