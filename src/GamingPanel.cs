@@ -113,13 +113,16 @@ namespace SydaTia.Game
 
         public void OnOpenHandler ()
         {
-            // The first call only marks login as shown; a signable week blocks the rate prompt,
-            // which needs more than 7 scratches today and no earlier rating.
+            // The first call shows the daily-login pop; later calls open the sign-in calendar while
+            // today is unsigned, else the rate prompt, which needs more than 7 scratches today and
+            // no earlier rating.
             if(!TMonoSingleton <GameplayMgr>.S.isShowLogin)
             {
                  TMonoSingleton<GameplayMgr>.S.isShowLogin = true;
+                 TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CommonPopPanel, this, PopType.DailyLogin);
             }else if(TSingleton<SignSystem>.S.weekSignState.isSignAble)
             {
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SignPanel);
             }else if(PlayerPrefs.GetInt("HasRate", 0) == 0 && DataClassHandler<GameData>.data.m_RecordDate.m_ScratchToday > 7)
             {
                 TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RatePanel);

@@ -17,6 +17,11 @@ namespace Tests
         /// <summary>Logo, sign-in, guest play, loading: ends on MainGamePanel.</summary>
         public const string ToMain = "wait 4\nclick m_BtnGuest\nwait 4\n";
 
+        /// <summary>The card list; its first open shows the daily-login pop 3 s later, which is closed.</summary>
+        public const string OpenList = "click m_BtnScratch\nwait 4\nclick CommonPopPanel/m_BtnClose\nwait 1\n";
+
+        public const string ToList = ToMain + OpenList;
+
         public static string NewSave()
         {
             string dir = Path.Combine(Path.GetTempPath(), "scratch-test-" + Guid.NewGuid().ToString("N"));

@@ -55,7 +55,7 @@ namespace Tests
         {
             string save = GameRun.NewSave();
             File.WriteAllText(Path.Combine(save, "GameData.json"), "{\"m_ClickCount\":20001,\"m_ClickRewardID\":12}");
-            string output = GameRun.Run(save, GameRun.ToMain + "click m_BtnScratch\nwait 2\n" + Taps(98, "MainGamePanel/m_BtnMoney") + "wait 1\nshow\npause\n");
+            string output = GameRun.Run(save, GameRun.ToList + Taps(98, "MainGamePanel/m_BtnMoney") + "wait 1\nshow\npause\n");
             JsonElement data = Saved(save);
             Assert.Equal(20099, data.GetProperty("m_ClickCount").GetInt32());
             Assert.Equal("0", data.GetProperty("nextMoneyTime").GetString());
@@ -95,7 +95,7 @@ namespace Tests
         {
             string save = GameRun.NewSave();
             string drag = "press 900 960\nmove 800 960\nmove 700 960\nmove 600 960\nmove 500 960\nmove 400 960\nmove 300 960\nmove 299 960\nrelease\nwait 1\n";
-            string output = GameRun.Run(save, GameRun.ToMain + "click m_BtnScratch\nwait 2\nshow\n" + drag + "show\nclick m_BtnStart\nwait 1\nshow\npause\n");
+            string output = GameRun.Run(save, GameRun.ToList + "show\n" + drag + "show\nclick m_BtnStart\nwait 1\nshow\npause\n");
             string beforeStart = output.Substring(0, output.IndexOf("[Log] [Analytics] Num_Scr_Start", StringComparison.Ordinal));
             string[] list = GameRun.Panel(beforeStart.Substring(0, beforeStart.LastIndexOf("== MainGamePanel", StringComparison.Ordinal)), "GamingPanel");
             string[] expected = Saved(save).GetProperty("m_ItemContentDate").GetProperty("m_LstItemContent")[0].EnumerateArray()
@@ -116,7 +116,7 @@ namespace Tests
         {
             string save = GameRun.NewSave();
             string scratch = "drag ScratchUp\ndrag ScratchUp\ndrag ScratchDown\ndrag ScratchDown\nwait 1\n";
-            string output = GameRun.Run(save, GameRun.ToMain + "click m_BtnScratch\nwait 2\nclick ItemBannerBig\nwait 1\n" + scratch + "show\n"
+            string output = GameRun.Run(save, GameRun.ToList + "click ItemBannerBig\nwait 1\n" + scratch + "show\n"
                 + "click CommonPopPanel/m_BtnClose\nwait 1\n" + scratch + "wait 2\nshow\npause\n");
             int refused = output.IndexOf("[Log] [Analytics] GuideStart 1", StringComparison.Ordinal);
             Assert.True(refused > 0, "the card was never scratched:\n" + output);

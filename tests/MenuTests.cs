@@ -14,8 +14,9 @@ namespace Tests
     /// <summary>Jobs 13 to 16: records, rank, menus and balances, small screens.</summary>
     public class MenuTests
     {
-        private const string Scratch = "click m_BtnScratch\nwait 1\nclick m_BtnStart\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
-            + "drag ScratchUp\ndrag ScratchUp\ndrag ScratchDown\ndrag ScratchDown\nwait 3\nclick CommonPopPanel/m_BtnClose\nwait 2\n";
+        private const string Scratch = GameRun.OpenList + "click m_BtnStart\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+            + "drag ScratchUp\ndrag ScratchUp\ndrag ScratchDown\ndrag ScratchDown\nwait 3\nclick CommonPopPanel/m_BtnClose\nwait 2\n"
+            + "click SignPanel/m_BtnClose\nwait 1\n";
 
         private static string s_InProcess;
 
@@ -103,7 +104,7 @@ namespace Tests
             string output = GameRun.Run(save, GameRun.ToMain
                 + "click m_BtnEarnMore\nwait 0.5\nclick m_BtnAD\nwait 0.5\nclick m_BtnInvite\nwait 0.5\nclick FaceBook\nclick Twitter\nwait 0.5\nshow\n"
                 + "click InvitePanel/m_BtnClose\nclick m_BtnMaskClose\nwait 0.5\n"
-                + "click m_BtnScratch\nwait 3.5\nclick GamingPanel/m_BtnMainMenu\nwait 0.5\nclick m_BtnScratch\nwait 4\nshow\nclick Star3\nwait 1\n"
+                + GameRun.OpenList + "click GamingPanel/m_BtnMainMenu\nwait 0.5\nclick m_BtnScratch\nwait 4\nshow\nclick Star3\nwait 1\n"
                 + "click m_BtnStart\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 0.5\nclick m_BtnRule\nwait 0.5\nshow\nclick RulePanel/m_BtnBack\nwait 0.5\nshow\n");
             // 10 clicks from the ad and 10 from the first share only: the target drops from 3,000 to 2,980.
             Assert.Contains("text: 2,980", GameRun.Panel(output.Substring(0, output.IndexOf("== RatePanel")), "MainGamePanel"));
@@ -121,7 +122,7 @@ namespace Tests
         [Fact]
         public void MenuButtonsOpenTheirScreensAndBalancesFollow()
         {
-            Typed("click MainGamePanel/m_BtnScratch\nwait 4");
+            Typed("click MainGamePanel/m_BtnScratch\nwait 4\nclick CommonPopPanel/m_BtnClose\nwait 1");
             var menu = new[] { ("FreeTokens", UIID.FreeTokensPanel), ("RedeemCash", UIID.RedeemCashPanel), ("RedeemReward", UIID.RedeemRewardPanel),
                 ("Rank", UIID.RankPanel), ("Wheel", UIID.WheelPanel), ("Lotto", UIID.LottoPickPanel), ("Settings", UIID.GameSettingPanel) };
             foreach (var (button, panel) in menu)

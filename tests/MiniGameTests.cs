@@ -48,7 +48,7 @@ namespace Tests
         public void CatchGameCosts1500CountsDownAndPaysTheScore()
         {
             string save = GameRun.NewSave();
-            string output = GameRun.Run(save, Earn2000 + "click m_BtnMaskClose\nwait 1\nclick m_BtnScratch\nwait 2\n"
+            string output = GameRun.Run(save, Earn2000 + "click m_BtnMaskClose\nwait 1\n" + GameRun.OpenList
                 + "click ItemCommon\nwait 1\nclick m_BtnToken\nshow\nwait 10\nshow\nwait 28\nshow\n");
             string[] blocks = output.Split("== CatchGoldPanel\n").Skip(1).ToArray();
             Assert.Equal(3, blocks.Length);
@@ -102,7 +102,7 @@ namespace Tests
         {
             string save = GameRun.NewSave();
             string output = GameRun.Run(save, EarnMore + "click m_BtnWheel\nwait 1\nclick m_BtnTokenWheel\nwait 1\nshow\n"
-                + "click m_CloseButton\nwait 1\nclick m_BtnMaskClose\nwait 1\nclick m_BtnScratch\nwait 2\n"
+                + "click m_CloseButton\nwait 1\nclick m_BtnMaskClose\nwait 1\n" + GameRun.OpenList
                 + "click ItemFlopCard\nwait 1\nclick m_BtnToken\nwait 1\nclick m_BtnClose\nwait 1\nclick ItemCommon\nwait 1\nshow\n");
             Assert.Equal(2, output.Split('\n').Count(l => l == "[FloatMessage] You don't have enough Tokens"));
             Assert.Contains("[m_BtnVideoWheel]", GameRun.Panel(output.Substring(0, output.LastIndexOf("== GamingPanel")), "WheelPanel"));

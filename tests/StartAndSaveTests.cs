@@ -21,7 +21,7 @@ namespace Tests
         }
 
         /// <summary>A first scratch of the first card (tips pop closed first).</summary>
-        public const string ScratchFirstCard = "click m_BtnScratch\nwait 2\nclick m_BtnStart\nwait 2\n"
+        public const string ScratchFirstCard = GameRun.OpenList + "click m_BtnStart\nwait 2\n"
             + "click CommonPopPanel/m_BtnClose\nwait 1\ndrag ScratchUp\ndrag ScratchUp\ndrag ScratchDown\ndrag ScratchDown\nwait 3\n";
 
         // Job 18: what one run earns (cash, a statement, a card used) is there after a restart.

@@ -2,16 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Ixberex;
 using SydaTia.Game;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     public class TicketTests
     {
-        private const string ToList = GameRun.ToMain + "click m_BtnScratch\nwait 2\n";
         private const string FreeTokenAd = "click ItemFreeToken\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n";
         private const string EnterTicket = "wait 1\nshow\nclick m_BtnContinue\nwait 1\nshow\nclick m_BtnSpin\nwait 7\nshow\nclick m_BtnContinue\nwait 2\n";
 
@@ -28,7 +25,7 @@ namespace Tests
         public void LottoPicksCountsDownRevealsAndPaysOnce()
         {
             string save = GameRun.NewSave();
-            string output = GameRun.Run(save, ToList + "click ItemLotteryTicket\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+            string output = GameRun.Run(save, GameRun.ToList + "click ItemLotteryTicket\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
                 + "click m_BtnNumbers_4\nclick m_BtnNumbers_0\nclick m_BtnNumbers_9\nclick m_BtnNumbers_2\nclick m_BtnNumbers_19\nshow\n"
                 + "click m_BtnMain\nwait 2\nshow\nwait 65\nshow\n");
             Assert.Contains("text: 5 1 10 3 20", GameRun.Panel(output, "LottoPickPanel"));
@@ -50,7 +47,7 @@ namespace Tests
             json = Regex.Replace(json, "\"m_ItemLotteryTicketState\":1", "\"m_ItemLotteryTicketState\":3");
             json = Regex.Replace(json, "\"m_LotteryTicketValue\":\\[[^\\]]*\\]", "\"m_LotteryTicketValue\":[20,10,5,3,1]");
             File.WriteAllText(Path.Combine(save, "GameData.json"), json);
-            output = GameRun.Run(save, ToList + "click ItemLotteryTicket\nwait 5\nshow\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+            output = GameRun.Run(save, GameRun.ToList + "click ItemLotteryTicket\nwait 5\nshow\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
                 + "click LottoNumberPanel/m_BtnLeftUp\nwait 1\nclick ItemLotteryTicket\nwait 1\nshow\n");
             Assert.Contains("text: 5 MATCH  * 50000", GameRun.Panel(output, "LottoNumberPanel"));
             Assert.Contains("text: PICK 5 MORE", GameRun.Panel(output, "LottoPickPanel"));
@@ -63,7 +60,7 @@ namespace Tests
         public void RaffleTicketIsSpunEnteredSavedAndBought()
         {
             string save = GameRun.NewSave();
-            string output = GameRun.Run(save, ToList + FreeTokenAd + FreeTokenAd + "click ItemTicketOne\n" + EnterTicket
+            string output = GameRun.Run(save, GameRun.ToList + FreeTokenAd + FreeTokenAd + "click ItemTicketOne\n" + EnterTicket
                 + "show\nclick m_BtnGetMoreTiclet\nwait 2\nclick m_BtnAddTicket\nshow\nclick m_BtnBuyTicket\nwait 1\nshow\n");
             string[] blocks = Regex.Split(output, "\n== GetTicketPanel\n");
             Assert.Contains("  text: Congratulations!", blocks[1].Split('\n'));
@@ -84,7 +81,7 @@ namespace Tests
             Assert.Equal(0, Field(json, "m_TokenCount"));
 
             // After a restart the ticket keeps its state: item button off, get-more button on.
-            output = GameRun.Run(save, ToList + "show\n");
+            output = GameRun.Run(save, GameRun.ToList + "show\n");
             string[] list = GameRun.Panel(output, "GamingPanel");
             Assert.DoesNotContain("[ItemTicketOne]", list);
             Assert.Contains("[m_BtnGetMoreTiclet]", list);
@@ -97,7 +94,7 @@ namespace Tests
         {
             string save = GameRun.NewSave();
             const string OpenShop = "click ItemTicketTwo\nwait 2\nclick m_BtnGetMoreTiclet\nwait 2\nshow\n";
-            string output = GameRun.Run(save, ToList + "click ItemTicketTwo\n" + EnterTicket + OpenShop + "click BuyTicketPanel/m_BtnClose\nwait 2\n"
+            string output = GameRun.Run(save, GameRun.ToList + "click ItemTicketTwo\n" + EnterTicket + OpenShop + "click BuyTicketPanel/m_BtnClose\nwait 2\n"
                 + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + OpenShop + "click m_BtnBuyTicket\nwait 1\n");
             string[] shops = Regex.Split(output, "\n== BuyTicketPanel\n");
             Assert.Equal(3, shops.Length);
@@ -138,57 +135,36 @@ namespace Tests
             Assert.DoesNotContain("== RedeemRewardPanel", output);
         }
 
-        // Job 11: nothing opens SignPanel, so it is opened by id in-process (tables and panel ids
-        // only). Continue pays day 1 once; the next day pays day 2.
+        // Job 11: the card list's first open shows the daily-login pop; the next open on an unsigned day
+        // shows SignPanel, whose continue pays day 1 once; the same day it opens no more. Signed yesterday, day 2 pays.
         [Fact]
         public void SignInPaysTheDayOnceAndMovesOnNextDay()
         {
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", GameRun.NewSave());
-            new GameObject("TicketTestsTables").AddComponent<TableModule>();
-            new GameObject("TicketTestsPanels").AddComponent<UIDataModule>();
-            TSingleton<SignSystem>.S.InitSignSystem();
-            GameData data = DataClassHandler<GameData>.data;
-            data.m_SignDayCount = 0;
-            data.m_LastSignDayNum = 0;
-            int tokens = data.m_TokenCount;
-            TextWriter console = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                UIMgr.S.OpenPanel(UIID.SignPanel);
-                Example.Commands.Execute("wait 1");
-                Example.Commands.Execute("show");
-                Example.Commands.Execute("click SignPanel/m_BtnContinue");
-                Example.Commands.Execute("wait 3");
-                Assert.Equal(tokens + 1000, data.m_TokenCount);
-                Assert.Equal(1, data.m_SignDayCount);
-                Assert.False(SignSystem.S.weekSignState.isSignAble);
+            string save = GameRun.NewSave();
+            const string Reopen = "click GamingPanel/m_BtnMainMenu\nwait 1\nclick m_BtnScratch\nwait 4\nshow\n";
+            string output = GameRun.Run(save, GameRun.ToMain + "click m_BtnScratch\nwait 4\nshow\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
+                + Reopen + "click SignPanel/m_BtnContinue\nwait 3\n" + Reopen);
+            string[] pop = GameRun.Panel(output, "CommonPopPanel");
+            Assert.Contains("text: You have 6 scratch cards to play.", pop);
+            Assert.Contains("text: You have 3 free spins on the wheel.", pop);
+            string[] sign = GameRun.Panel(output, "SignPanel");
+            Assert.Equal(new[] { "text: Day 1", "text: 1000" }, sign.Take(2));
+            Assert.Contains("text: 10000", sign);
+            Assert.Single(output.Split('\n'), l => l == "== SignPanel");
+            string json = Save(save);
+            Assert.Equal(1000, Field(json, "m_TokenCount"));
+            Assert.Equal(1, Field(json, "m_SignDayCount"));
+            string today = DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal(int.Parse(today), Field(json, "m_LastSignDayNum"));
 
-                data.m_LastSignDayNum = int.Parse(DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
-                UIMgr.S.OpenPanel(UIID.SignPanel);
-                Example.Commands.Execute("wait 1");
-                Example.Commands.Execute("show");
-                Example.Commands.Execute("click SignPanel/m_BtnContinue");
-                Example.Commands.Execute("wait 3");
-                UIMgr.S.OpenPanel(UIID.CommonPopPanel, new object[] { null, PopType.DailyLogin });
-                Example.Commands.Execute("wait 1");
-                Example.Commands.Execute("show");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            string[] first = Regex.Split(output.ToString(), "\n?== SignPanel\n")[1].Split("\n==")[0].Split('\n');
-            Assert.Equal("  text: Day 1", first[0].TrimEnd('\r'));
-            Assert.Contains("  text: 10000", first);
-            Assert.Contains("text: Day 2", GameRun.Panel(output.ToString(), "SignPanel"));
-            Assert.DoesNotContain("text: Day 1", GameRun.Panel(output.ToString(), "SignPanel"));
-            Assert.Equal(tokens + 2500, data.m_TokenCount);
-            Assert.Equal(2, data.m_SignDayCount);
-            string[] pop = GameRun.Panel(output.ToString(), "CommonPopPanel");
-            Assert.Contains(string.Format("text: You have {0} scratch cards to play.", data.m_ItemContentDate.GetCurCanUseScratchSum()), pop);
-            Assert.Contains(string.Format("text: You have {0} free spins on the wheel.", data.m_FreeVideoCount), pop);
+            File.WriteAllText(Path.Combine(save, "GameData.json"), Regex.Replace(json, "\"m_LastSignDayNum\":\\d+",
+                "\"m_LastSignDayNum\":" + DateTime.Now.AddDays(-1).ToString("yyyyMMdd")));
+            output = GameRun.Run(save, GameRun.ToList + Reopen + "click SignPanel/m_BtnClose\nwait 2\n");
+            sign = GameRun.Panel(output, "SignPanel");
+            Assert.Equal("text: Day 2", sign[0]);
+            Assert.DoesNotContain("text: Day 1", sign);
+            Assert.Equal(2500, Field(Save(save), "m_TokenCount"));
+            Assert.Equal(2, Field(Save(save), "m_SignDayCount"));
         }
     }
 }
