@@ -27,7 +27,7 @@ namespace SydaTia.Game
 
         // Tokens won by the count of matching numbers (index = matches).
         private readonly int[] m_WinSums = { 0, 100, 500, 2000, 10000, 50000 };
-        private const float m_RevealSingleTime = 0.5f;
+        private const float REVEAL_SINGLE_TIME = 0.5f;
 
         private LottoNumberPanel m_Panel;
         private int m_TimerCountDown = -1;
@@ -85,7 +85,7 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Reveals the drawn numbers every m_RevealSingleTime seconds with the panel's buttons
+        /// Reveals the drawn numbers every REVEAL_SINGLE_TIME seconds with the panel's buttons
         /// off, then shows and pays the win sum.
         /// </summary>
         public void HandleWinSumShow()
@@ -103,7 +103,7 @@ namespace SydaTia.Game
                     m_TimerCountDown = -1;
                     RevealEnd();
                 }
-            }, m_RevealSingleTime, revealSum);
+            }, REVEAL_SINGLE_TIME, revealSum);
         }
 
         private void RevealSingle(int index)

@@ -43,7 +43,8 @@ namespace SydaTia.Game
             OnRegister();
             if (thread == null)
             {
-                thread = new Thread(Start) { IsBackground = true }; // its loop never ends: it must not keep the process alive
+                // The loop never ends, so the thread must not keep the process alive.
+                thread = new Thread(Start) { IsBackground = true };
                 thread.Start();
             }
         }

@@ -38,14 +38,21 @@ namespace SydaTia.Game
             socket = ar.AsyncState as Socket;
             Socket receiveSocket = socket.EndAccept(ar);
             receiveSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ServerRecive, receiveSocket);
-            ((Socket)ar.AsyncState).BeginAccept(ServerAccept, ar.AsyncState); // the listener: ServerRecive may have set the field to the connection
+            // The listener is re-armed from the accept's state, since ServerRecive may have set the
+            // field to a connection by now.
+            ((Socket)ar.AsyncState).BeginAccept(ServerAccept, ar.AsyncState);
         }
 
         void ServerRecive(IAsyncResult ar)
         {
             socket = ar.AsyncState as Socket;
             int lenght = socket.EndReceive(ar);
-            if (lenght == 0) { socket.Close(); return; } // the client closed the connection: nothing to parse
+            // A zero-length read means the client closed the connection: there is nothing to parse.
+            if (lenght == 0)
+            {
+                socket.Close();
+                return;
+            }
             string tmp = string.Empty;
             if (lenght > 0)
             {

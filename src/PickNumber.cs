@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// The number grid of LottoPickPanel: the player picks m_PickSum numbers, then the panel's main
+    /// The number grid of LottoPickPanel: the player picks PICK_SUM numbers, then the panel's main
     /// button saves them with the draw and the result time, and the lotto moves to the result
     /// countdown.
     /// </summary>
@@ -21,9 +21,9 @@ namespace SydaTia.Game
         [SerializeField]
         private Text m_TxtPickNumbers;
 
-        private const int m_PickSum = 5;
+        private const int PICK_SUM = 5;
         // Seconds from the pick to the result.
-        private const int m_ResultWaitSecond = 60;
+        private const int RESULT_WAIT_SECOND = 60;
 
         private LottoPickPanel m_Panel;
         private List<int> m_LstPicked = new List<int>();
@@ -69,7 +69,7 @@ namespace SydaTia.Game
         /// </summary>
         private void RefrashShow()
         {
-            int leftSum = m_PickSum - m_LstPicked.Count;
+            int leftSum = PICK_SUM - m_LstPicked.Count;
             for (int i = 0; i < m_BtnNumbers.Length; i++)
             {
                 m_BtnNumbers[i].interactable = leftSum > 0 && !m_LstPicked.Contains(i + 1);
@@ -88,8 +88,8 @@ namespace SydaTia.Game
             m_LstPicked.Sort();
             GameData data = DataClassHandler<GameData>.data;
             data.m_GameCommonDate.m_YourLotteryTicketValue = m_LstPicked.ToArray();
-            data.m_GameCommonDate.m_LotteryTicketValue = UtilTools.GetRandomArray(m_PickSum, 1, m_BtnNumbers.Length + 1);
-            data.m_GameCommonDate.m_LotteryResultTimeStamp = GameExtensions.GetTimeStampAfterSec(GameExtensions.GetTimeStamp(), m_ResultWaitSecond);
+            data.m_GameCommonDate.m_LotteryTicketValue = UtilTools.GetRandomArray(PICK_SUM, 1, m_BtnNumbers.Length + 1);
+            data.m_GameCommonDate.m_LotteryResultTimeStamp = GameExtensions.GetTimeStampAfterSec(GameExtensions.GetTimeStamp(), RESULT_WAIT_SECOND);
             data.SetDataDirty();
             data.m_ItemContentDate.ChangeItemLotteryTicketState(ItemLotteryTicketState.LottoResultIn);
             m_Panel.CloseSelfLottoPanel();

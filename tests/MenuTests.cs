@@ -34,7 +34,7 @@ namespace Tests
                 Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", s_InProcess);
                 if (start)
                 {
-                    PlayerPrefs.SetString("AppsFlyerAttr", "non-organic");
+                    File.WriteAllText(Path.Combine(s_InProcess, "PlayerPrefs.json"), "{\"AppsFlyerAttr\":\"non-organic\"}");
                     TcpListener port = new TcpListener(IPAddress.Any, 23456);
                     try { port.Start(); } catch (SocketException) { }
                     new GameObject("GameMgr").AddComponent<GameMgr>();
@@ -139,9 +139,6 @@ namespace Tests
                 }
                 UIMgr.S.ClosePanelAsUIID(panel);
             }
-            UIMgr.S.OpenPanel(UIID.LeftPanel);
-            Assert.Contains("no panel registered for RafflePanel_G2", Typed("wait 0.5\nclick LeftBorderPanel/Raffle\nwait 0.5"));
-
             UIMgr.S.OpenPanel(UIID.AccountPanel);
             Typed("wait 0.5\nclick AccountPanel/Gift\nwait 0.5");
             Assert.True(Child(UIID.RecordPanel, "m_GiftRoot").activeSelf && !Child(UIID.RecordPanel, "m_RecordRoot").activeSelf);

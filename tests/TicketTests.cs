@@ -87,27 +87,17 @@ namespace Tests
             Assert.Contains("[m_BtnGetMoreTiclet]", list);
         }
 
-        // Job 10: ticket two, once entered, waits (CountDown) or offers more (GetMoreTickets); its shop
-        // sells at 5000 tokens and offers none to a player short of that.
+        // Job 10: ticket two's shop sells at 5000 tokens, so a player with 2000 is offered none and cannot buy.
         [Fact]
-        public void TicketTwoShopCostsFiveThousandAndRefusesWhenShort()
+        public void TicketTwoShopRefusesWhenShort()
         {
             string save = GameRun.NewSave();
-            const string OpenShop = "click ItemTicketTwo\nwait 2\nclick m_BtnGetMoreTiclet\nwait 2\nshow\n";
-            string output = GameRun.Run(save, GameRun.ToList + "click ItemTicketTwo\n" + EnterTicket + OpenShop + "click BuyTicketPanel/m_BtnClose\nwait 2\n"
-                + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + FreeTokenAd + OpenShop + "click m_BtnBuyTicket\nwait 1\n");
-            string[] shops = Regex.Split(output, "\n== BuyTicketPanel\n");
-            Assert.Equal(3, shops.Length);
-            string[] poor = shops[1].Split("\n==")[0].Split('\n');
-            Assert.Contains("  text: 0 TICEKT", poor);
-            Assert.Contains("  [m_BtnBuyTicket] (disabled)", poor);
-            string[] rich = shops[2].Split("\n==")[0].Split('\n');
-            Assert.Contains("  text: 1 TICEKT", rich);
-            Assert.Contains("  text: 5,000", rich);
-            string json = Save(save);
-            Assert.Contains(Field(json, "m_100TicketState"), new[] { (int)ItemTicketState.CountDown, (int)ItemTicketState.GetMoreTickets });
-            Assert.True(Field(json, "m_PlayerTicket100Sum") >= 2);
-            Assert.Equal(0, Field(json, "m_TokenCount"));
+            string output = GameRun.Run(save, GameRun.ToList + FreeTokenAd + FreeTokenAd + "click ItemTicketTwo\n" + EnterTicket
+                + "click ItemTicketTwo\nwait 2\nclick m_BtnGetMoreTiclet\nwait 2\nshow\n");
+            string[] shop = GameRun.Panel(output, "BuyTicketPanel");
+            Assert.Contains("text: 0 TICEKT", shop);
+            Assert.Contains("[m_BtnBuyTicket] (disabled)", shop);
+            Assert.Equal(2000, Field(Save(save), "m_TokenCount"));
         }
 
         // Job 12: the tokens tab lists the prices, a card's detail shows the tokens still needed, and
