@@ -120,6 +120,7 @@ namespace Tests
                 + "click CommonPopPanel/m_BtnClose\nwait 1\n" + scratch + "wait 2\nshow\npause\n");
             int refused = output.IndexOf("[Log] [Analytics] GuideStart 1", StringComparison.Ordinal);
             Assert.True(refused > 0, "the card was never scratched:\n" + output);
+            Assert.DoesNotContain("[Error]", output);
             string[] before = GameRun.Panel(output.Substring(0, refused), "GamingPanel");
             Assert.Equal(new[] { "text: 1", "text: 14" }, Centre(before));
             Assert.Contains("[m_BtnBack]", GameRun.Panel(output.Substring(0, refused), "ScratchPanel"));
