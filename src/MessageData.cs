@@ -116,9 +116,11 @@ namespace SydaTia.Game
         public void ExecSuccess(object obj = null)
         {
             CallBackInfo tmp;
-            for (int i = 0; i < callbackInfos.Count; i++)
+            // A copy, so that a handler unregistering itself does not make the next one be skipped.
+            CallBackInfo[] infos = callbackInfos.ToArray();
+            for (int i = 0; i < infos.Length; i++)
             {
-                tmp = callbackInfos[i];
+                tmp = infos[i];
                 if (tmp.successDel != null)
                 {
                     tmp.ExecSuccess(obj);
@@ -129,9 +131,10 @@ namespace SydaTia.Game
         public void ExecError(object obj = null)
         {
             CallBackInfo tmp;
-            for (int i = 0; i < callbackInfos.Count; i++)
+            CallBackInfo[] infos = callbackInfos.ToArray();
+            for (int i = 0; i < infos.Length; i++)
             {
-                tmp = callbackInfos[i];
+                tmp = infos[i];
                 if (tmp.errorDel != null)
                 {
                     tmp.ExecError(obj);

@@ -101,9 +101,11 @@ namespace SydaTia.Game
             client.SendTimeout = 1000;
             client.ReceiveTimeout = 1000;
             client.NoDelay = true;
+            // Until OnConnect, the thread waits for this connect instead of starting another.
+            socketClientState = netState.Connecting;
             try
             {
-                client.BeginConnect(host, port, OnConnect, null);
+                client.BeginConnect(host, port, OnConnect, client);
             }
             catch (Exception e)
             {
@@ -114,7 +116,16 @@ namespace SydaTia.Game
 
         void OnConnect(IAsyncResult asr)
         {
-            if (client.Connected)
+            TcpClient connecting = asr.AsyncState as TcpClient;
+            try
+            {
+                connecting.EndConnect(asr);
+            }
+            catch (Exception ex)
+            {
+                Debug.LogException(ex);
+            }
+            if (connecting.Connected)
                 socketClientState = netState.Connected;
             else
             {
@@ -166,7 +177,8 @@ namespace SydaTia.Game
             }
             catch (Exception e)
             {
-
+                Debug.LogException(e);
+                socketClientState = netState.ToDisconnect;
             }
 
         }
@@ -289,10 +301,7 @@ namespace SydaTia.Game
 
             if (client != null)
             {
-                if (client.Connected)
-                {
-                    client.Close();
-                }
+                client.Close();
                 client = null;
             }
             loggedIn = false;
@@ -329,6 +338,7 @@ namespace SydaTia.Game
             }
             catch (Exception e)
             {
+                Debug.LogException(e);
             }
 
         }

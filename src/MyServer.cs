@@ -8,7 +8,6 @@ namespace SydaTia.Game
     public class MyServer : MonoBehaviour
     {
         Socket socket;
-        byte[] buffer;
 
         void Awake()
         {
@@ -17,7 +16,6 @@ namespace SydaTia.Game
         // Use this for initialization
         void Start()
         {
-            buffer = new byte[1024];
             StartServer();
         }
 
@@ -28,7 +26,7 @@ namespace SydaTia.Game
                 return;
             }
             socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            socket.Bind(new IPEndPoint(IPAddress.Any, 23456));
+            socket.Bind(new IPEndPoint(IPAddress.Loopback, 23456));
             socket.Listen(10);
             socket.BeginAccept(ServerAccept, socket);
         }
@@ -37,63 +35,75 @@ namespace SydaTia.Game
         {
             socket = ar.AsyncState as Socket;
             Socket receiveSocket = socket.EndAccept(ar);
-            receiveSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ServerRecive, receiveSocket);
-            // The listener is re-armed from the accept's state, since ServerRecive may have set the
-            // field to a connection by now.
-            ((Socket)ar.AsyncState).BeginAccept(ServerAccept, ar.AsyncState);
+            // Each connection reads into a buffer of its own.
+            byte[] buffer = new byte[1024];
+            receiveSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, r => ServerRecive(r, buffer), receiveSocket);
+            socket.BeginAccept(ServerAccept, socket);
         }
 
-        void ServerRecive(IAsyncResult ar)
+        void ServerRecive(IAsyncResult ar, byte[] buffer)
         {
-            socket = ar.AsyncState as Socket;
-            int lenght = socket.EndReceive(ar);
-            // A zero-length read means the client closed the connection: there is nothing to parse.
-            if (lenght == 0)
+            Socket receiveSocket = ar.AsyncState as Socket;
+            // A reset connection or a message without a four-digit number and a count closes the connection.
+            try
             {
-                socket.Close();
-                return;
+                int lenght = receiveSocket.EndReceive(ar);
+                // A zero-length read means the client closed the connection: there is nothing to parse.
+                if (lenght == 0)
+                {
+                    receiveSocket.Close();
+                    return;
+                }
+                string tmp = string.Empty;
+                if (lenght > 0)
+                {
+                    tmp = System.Text.Encoding.UTF8.GetString(buffer, 0, lenght);
+                }
+
+                short type = short.Parse(tmp.Substring(0, 4));
+                string msg = tmp.Substring(4);
+
+                //处理信息
+                lock (this)
+                {
+                    HandleMsg(receiveSocket, (ClientMsgType)type, msg);
+                }
+
+                Debug.LogError("ID:" + type + "MSG"+msg);
+                Debug.LogError("Send:" + tmp);
+                receiveSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, r => ServerRecive(r, buffer), receiveSocket);
             }
-            string tmp = string.Empty;
-            if (lenght > 0)
+            catch (Exception)
             {
-                tmp = System.Text.Encoding.UTF8.GetString(buffer, 0, lenght);
+                receiveSocket.Close();
             }
-
-            short type = short.Parse(tmp.Substring(0, 4));
-            string msg = tmp.Substring(4);
-
-            //处理信息
-            HandleMsg((ClientMsgType)type, msg);
-
-            Debug.LogError("ID:" + type + "MSG"+msg);
-            Debug.LogError("Send:" + tmp);
-            socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ServerRecive, socket);
         }
 
-        private void SendMessageToClient(string msg)
+        private void SendMessageToClient(Socket receiveSocket, string msg)
         {
             byte[] bytes = System.Text.Encoding.Default.GetBytes(msg);
-            socket.Send(bytes);
+            receiveSocket.Send(bytes);
         }
 
-        private void SendMessageToClient(ServerMsgType type, string msg)
+        private void SendMessageToClient(Socket receiveSocket, ServerMsgType type, string msg)
         {
-            SendMessageToClient(string.Format("{0}{1}", type, msg));
+            SendMessageToClient(receiveSocket, string.Format("{0}{1}", type, msg));
         }
 
         /// <summary>
         /// 网络信息处理入口
         /// </summary>
+        /// <param name="receiveSocket">the connection that sent it, which gets the answer</param>
         /// <param name="type"></param>
         /// <param name="msg"></param>
-        private void HandleMsg(ClientMsgType type, string msg)
+        private void HandleMsg(Socket receiveSocket, ClientMsgType type, string msg)
         {
             switch (type)
             {
                 case ClientMsgType.CS_Token:
                     int num = int.Parse(msg);
                     PlayerInfoMgr.AddTokens(num);
-                    SendMessageToClient(ServerMsgType.SC_Data, Ixberex.DataClassHandler<GameData>.data.GetTokens().ToString());
+                    SendMessageToClient(receiveSocket, ServerMsgType.SC_Data, Ixberex.DataClassHandler<GameData>.data.GetTokens().ToString());
                     break;
             }
         }

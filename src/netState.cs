@@ -7,6 +7,7 @@ namespace SydaTia.Game
     {
         None,
         ToConnect,
+        Connecting,
         Connected,
         ToDisconnect,
         DisConnected,

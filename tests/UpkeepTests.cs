@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -85,8 +86,32 @@ namespace Tests
                 }
                 string output = game.Do("wait 2\nshow\n");
                 Assert.Contains("text: 500", GameRun.Panel(output, "BottomInfoPanel"));
+
+                // A message too short for its number closes that connection only; the server listens on this machine alone.
+                using (var client = new TcpClient("127.0.0.1", 23456))
+                {
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("ab"));
+                    Assert.Equal("", Received(client));
+                }
+                foreach (var address in NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses)
+                    .Select(u => u.Address).Where(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a)))
+                    Assert.Throws<SocketException>(() => new TcpClient().Connect(address, 23456));
+
+                // Twenty clients at once: each gets one answer on its own connection, and every count is added.
+                var clients = Enumerable.Range(0, 20).Select(i => new TcpClient("127.0.0.1", 23456)).ToArray();
+                var start = new Barrier(clients.Length);
+                string[] answers = clients.Select((c, i) => System.Threading.Tasks.Task.Run(() =>
+                {
+                    start.SignalAndWait();
+                    c.GetStream().Write(Encoding.ASCII.GetBytes("1001" + (i + 1)));
+                    return Received(c);
+                })).ToArray().Select(t => t.Result).ToArray();
+                Assert.All(answers, a => Assert.Matches("^SC_Data[0-9]+$", a));
+                Assert.Equal(20, answers.Distinct().Count());
+                Assert.Contains("SC_Data710", answers);
+                foreach (var c in clients) c.Dispose();
             }
-            Assert.Equal(500, (int)Saved(save)["m_TokenCount"]);
+            Assert.Equal(710, (int)Saved(save)["m_TokenCount"]);
         }
 
         // Job 17: refills, the day change (once), the clock-rollback flag, play time saved every 60 s and on focus loss.
@@ -127,25 +152,35 @@ namespace Tests
             Assert.Equal((5, 2), ((int)d["m_PlayDayCount"], (int)d["m_RecordDate"]["m_WheelToday"]));
         }
 
-        // Job 20: the client connects to the server its caller names and its message arrives.
+        // Job 20: the client connects to the server its caller names and its message arrives; a slow connect
+        // (the server's queue is full at first) is waited for, not started again on a new socket.
         [Fact]
         public void NetworkClientConnectsToCallersServerAndSends()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
+            var listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            listener.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            listener.Listen(0);
+            int port = ((IPEndPoint)listener.LocalEndPoint).Port;
             try
             {
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                NetWorkMgr.S.Init("127.0.0.1", port);
-                var accept = listener.AcceptTcpClientAsync();
-                Assert.True(accept.Wait(10000), "no connection");
+                using (var filler = new TcpClient("127.0.0.1", port))
+                {
+                    NetWorkMgr.S.Init("127.0.0.1", port);
+                    Thread.Sleep(500);
+                    listener.Accept().Dispose();
+                }
+                var accepted = new List<Socket>();
                 var sw = Stopwatch.StartNew();
-                while (NetWorkMgr.S.NetState != netState.Connected && sw.ElapsedMilliseconds < 10000) Thread.Sleep(10);
+                while (sw.ElapsedMilliseconds < 4000)
+                {
+                    if (listener.Poll(100000, SelectMode.SelectRead)) accepted.Add(listener.Accept());
+                }
+                Assert.Single(accepted);
                 Assert.Equal(netState.Connected, NetWorkMgr.S.NetState);
                 NetWorkMgr.S.SendMessage("1001500");
-                using (TcpClient server = accept.Result) Assert.Equal("1001500", Received(server));
+                using (var server = new TcpClient { Client = accepted[0] }) Assert.Equal("1001500", Received(server));
             }
-            finally { listener.Stop(); }
+            finally { listener.Close(); }
         }
 
         // Job 21: GuideModule makes each command and trigger by class name; each finishes or reports as written.
@@ -305,7 +340,14 @@ namespace Tests
             md.GetMsg(2002).ExecSuccess(new ProbeMsg { text = "w" });
             md.UnRegisterAllOnce(2002);
             md.GetMsg(2002).ExecSuccess(new ProbeMsg { text = "v" });
-            Assert.Equal(new[] { "a:y", "once:z", "once:w" }, calls);
+            // A handler that unregisters itself while called does not make the next one be skipped.
+            GameMsgFunc<ProbeMsg> self = null;
+            self = m => { calls.Add("self:" + m.text); md.UnRegister(2004, self); };
+            md.RegisterHandler(2004, self);
+            md.RegisterHandler(2004, b);
+            md.GetMsg(2004).ExecSuccess(new ProbeMsg { text = "u" });
+            md.GetMsg(2004).ExecSuccess(new ProbeMsg { text = "t" });
+            Assert.Equal(new[] { "a:y", "once:z", "once:w", "self:u", "b:u", "b:t" }, calls);
         }
 
         private class CountingCreater : TimeCreater
