@@ -28,11 +28,14 @@ namespace SydaTia.Game
             // Reset so that an earlier catch does not count for this run.
             m_BossJustCatch = false;
             m_Listener = l;
+            // Must stay paired with the UnRegister in Stop.
+            TSingleton<EventSystem>.S.Register<EventID>(EventID.OnBossCatch, OnEventListerner);
         }
 
         public void Stop()
         {
             m_Listener = null;
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnBossCatch, OnEventListerner);
         }
 
         void OnEventListerner(int key, params object[] args)
@@ -71,11 +74,13 @@ namespace SydaTia.Game
         {
             m_BossJustMiss = false;
             m_Listener = l;
+            TSingleton<EventSystem>.S.Register<EventID>(EventID.OnBossMiss, OnEventListerner);
         }
 
         public void Stop()
         {
             m_Listener = null;
+            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnBossMiss, OnEventListerner);
         }
 
         void OnEventListerner(int key, params object[] args)

@@ -21,5 +21,7 @@ namespace SydaTia.Game
         OnIsOpenRulePanel,
         OnRefreshLogout,
         OnTaskAdd,
+        OnBossCatch,
+        OnBossMiss,
     }
 }

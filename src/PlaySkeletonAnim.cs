@@ -33,7 +33,7 @@ namespace SydaTia.Game
         public void PlayAnim(string anim, bool loop = true, Action onEnd = null)
         {
             TrackEntry playAnimTrackEntry = state.SetAnimation(0, anim, loop);
-            state.Complete +=
+            playAnimTrackEntry.Complete +=
                 delegate (Spine.TrackEntry entry)
                 {
                     if (entry == playAnimTrackEntry)
@@ -53,7 +53,7 @@ namespace SydaTia.Game
         public void AddAnim(string anim, bool loop, float delay, Action onEnd)
         {
             TrackEntry playAnimTrackEntry = state.AddAnimation(0, anim, loop, delay);
-            state.Complete +=
+            playAnimTrackEntry.Complete +=
                 delegate (Spine.TrackEntry entry)
                 {
                     if (entry == playAnimTrackEntry)

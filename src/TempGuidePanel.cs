@@ -37,7 +37,7 @@ namespace SydaTia.Game
 						if (m_Count > 2) {
                             HideSelfWithAnim();
 							// The loop is infinite (-1), so the tween must be killed explicitly.
-							m_Hand.DOKill ();
+							m_Hand.rectTransform.DOKill ();
 						}
 					});
 			}
@@ -65,7 +65,7 @@ namespace SydaTia.Game
 		void OnTouchStart (Gesture ges)
 		{
 			HideSelfWithAnim ();
-			m_Hand.DOKill ();
+			m_Hand.rectTransform.DOKill ();
 		}
 	}
 }

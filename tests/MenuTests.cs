@@ -207,6 +207,22 @@ namespace Tests
             UIMgr.S.OpenPanel(UIID.TempGuidePanel);
             Typed("wait 0.5\npress 500 500\nrelease\nwait 0.5");
             Assert.False(Open(UIID.TempGuidePanel));
+
+            // With points the hand loops along them; a touch, or the third 2 s pass, stops it as the panel hides.
+            TempGuidePanel guide = Resources.Load<GameObject>("UI/Panels/GamePanel/TempGuidePanel").GetComponent<TempGuidePanel>();
+            guide.points = new[] { new Vector3(0, 300, 0), new Vector3(300, 300, 0) };
+            foreach (string end in new[] { "wait 0.5\npress 500 500", "wait 6.04" })
+            {
+                UIMgr.S.OpenPanel(UIID.TempGuidePanel);
+                Transform guideHand = Child(UIID.TempGuidePanel, "m_Hand").transform;
+                Typed(end);
+                Vector3 at = guideHand.localPosition;
+                Typed("release");
+                Assert.Equal(at, guideHand.localPosition);
+                Typed("wait 0.5");
+                Assert.False(Open(UIID.TempGuidePanel));
+            }
+            guide.points = null;
         }
     }
 }

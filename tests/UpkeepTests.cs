@@ -235,7 +235,7 @@ namespace Tests
             Assert.True(move.isRunning && box.isRunning);
             Assert.Single(finished);
 
-            // Triggers: money reports false until the target, then true once; a task start never; boss catch waits.
+            // Triggers: money reports false until the target, then true once; a task start never; boss catch waits for its event.
             var reports = new List<string>();
             Action<bool, ITrigger> listen = (ready, t) => reports.Add(t.GetType().Name + ":" + ready);
             ITrigger money = guide.StartTrigger("MoneyTrigger", new object[] { "1000" }, listen);
@@ -248,7 +248,13 @@ namespace Tests
             Assert.Equal(new[] { "MoneyTrigger:False", "MoneyTrigger:True", "TaskStartTrigger:False" }, reports);
             Assert.True(money.isReady);
             Assert.False(task.isReady || boss.isReady);
-            money.Stop(); task.Stop(); boss.Stop();
+            // The boss catch and miss triggers report true on their events.
+            ITrigger miss = guide.StartTrigger("BossMissTrigger", null, listen);
+            TSingleton<Ixberex.EventSystem>.S.Send(EventID.OnBossCatch);
+            TSingleton<Ixberex.EventSystem>.S.Send(EventID.OnBossMiss);
+            Assert.Equal(new[] { "BossCatchTrigger:True", "BossMissTrigger:True" }, reports.Skip(3));
+            Assert.True(boss.isReady && miss.isReady);
+            money.Stop(); task.Stop(); boss.Stop(); miss.Stop();
             foreach (var go in new[] { root.gameObject, scrollGo, guide.gameObject }) UnityEngine.Object.Destroy(go);
         }
         // Spends past zero are refused (tokens also with a float message); the token rate steps down by bands; SyncToken rounds.

@@ -5,13 +5,20 @@ namespace Spine
 {
     public delegate void TrackEntryDelegate(TrackEntry trackEntry);
 
-    /// <summary>One animation set or queued on a track.</summary>
+    /// <summary>One animation set or queued on a track; Complete fires just before the state's Complete for this entry.</summary>
     public class TrackEntry
     {
         internal readonly string m_Name;
         internal readonly bool m_Loop;
         internal readonly float m_Delay;
         internal float m_Time;
+
+        public event TrackEntryDelegate Complete;
+
+        internal void OnComplete()
+        {
+            if (Complete != null) Complete(this);
+        }
 
         internal TrackEntry(string name, bool loop, float delay)
         {
@@ -75,6 +82,7 @@ namespace Spine
             int fire = entry.m_Loop ? loopsAfter - loopsBefore : (loopsBefore == 0 && loopsAfter > 0 ? 1 : 0);
             for (int i = 0; i < fire; i++)
             {
+                entry.OnComplete();
                 if (Complete != null) Complete(entry);
             }
             while (m_Current != null && m_Queue.Count > 0 && m_Current.m_Time >= m_Queue[0].m_Delay)
