@@ -127,9 +127,9 @@ namespace SydaTia.Game
         {
             image.gameObject.transform.localScale = new Vector3(0, 0, 0);
             image.color = new Color(1, 1, 1, 0);
-            image.DOFade(1, dur);
             var sq = DOTween.Sequence()
             .Append(image.gameObject.transform.DOScale(Vector3.one, dur))
+            .Join(image.DOFade(1, dur))
             .Append(image.DOFade(0, dur))
             .SetLoops(-1).SetEase(Ease.InOutQuad).SetDelay(delay);
             return sq;

@@ -165,6 +165,7 @@ namespace SydaTia.Game
                 // the effect starts where the item was on screen.
                 GameExtensions.ScreenPosition2UIPosition(TMonoSingleton<GameCamMgr>.S.gameplayCamera,
                     TMonoSingleton<UIMgr>.S.uiRoot.uiCamera, src, effect.transform);
+                effect.transform.localScale = Vector3.one;
                 // The 1 s delay lets the burst play in place before it flies to des and shrinks to
                 // half size.
                 effect.transform.DOScale(Vector3.one * 0.5f, duration).SetDelay(1f);

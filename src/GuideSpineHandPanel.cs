@@ -15,7 +15,8 @@ public class GuideSpineHandPanel : AbstractPanel
 
     private Transform m_Target;
 
-    protected Vector3 m_OldPos = Vector3.zero;
+    // NaN matches no position, so the first open places the hand even on a target at zero.
+    protected Vector3 m_OldPos = new Vector3(float.NaN, float.NaN, 0f);
 
     private string m_SpineAnimName = null;
 
@@ -76,7 +77,7 @@ public class GuideSpineHandPanel : AbstractPanel
             {
                 // Loops forever toward the offset point plus m_MoveToPos, one second each way; a
                 // zero vector leaves the hand still.
-                m_Hand.DOLocalMove(pos1 + m_MoveToPos, 1).SetLoops(-1).SetEase(Ease.Linear);
+                m_Hand.DOLocalMove(pos1 + m_MoveToPos, 1).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
             }
             m_OldPos = pos;
         }

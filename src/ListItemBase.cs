@@ -147,6 +147,7 @@ namespace SydaTia.Game
                 return;
             }
             CenterContentMgr.S.RemoveListItem(this);
+            SetSelfStopBob();
             EntityControl.S.Recycle(RectTrsSelf.gameObject);
             // OnGetScratch is sent after every recycle so listeners can refresh.
             TSingleton<EventSystem>.S.Send<EventID>(EventID.OnGetScratch);

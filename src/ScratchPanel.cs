@@ -285,6 +285,7 @@ namespace SydaTia.Game
                         path[i] = pathTrans[i].localPosition;
                     }
                     m_ImgGuideHand.transform.localPosition = path[0];
+                    m_ImgGuideHand.transform.DOKill();
                     m_ImgGuideHand.transform.DOLocalPath(path, 2f).SetLoops(-1);
                 }
             }

@@ -48,8 +48,8 @@ namespace SydaTia.Game
         public void OnEndDrag(PointerEventData eventData)
         {
             // Checked at once so a slow release snaps with no extra scroll event.
-            HandleTargetItem();
             m_IsEndDrag = true;
+            HandleTargetItem();
         }
 
         public void CalTargetPrecent()

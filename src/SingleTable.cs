@@ -44,7 +44,7 @@ namespace SydaTia.Game
             // Start state: squashed to 0.7 height and 50 below, matching the tween start in
             // HandleWinTableShow.
             transform.localScale = new Vector3(1, 0.7f, 1);
-            transform.localEulerAngles = Vector3.one;
+            transform.localEulerAngles = Vector3.zero;
             transform.localPosition = new Vector3(0, -50, 0);
         }
 

@@ -10,7 +10,7 @@ namespace DG.Tweening
     // Every ease plays linear here.
     public enum Ease { Linear, InOutSine, InOutQuad, InOutCubic, InOutBack, OutBack, InOutBounce, OutBounce, OutElastic }
 
-    public enum LoopType { Restart }
+    public enum LoopType { Restart, Yoyo }
 
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
@@ -19,7 +19,8 @@ namespace DG.Tweening
     public enum PathMode { Full3D }
 
     /// <summary>
-    /// Plays for its duration after its delay, m_Loops times (-1 = endless, each loop restarts).
+    /// Plays for its duration after its delay, m_Loops times (-1 = endless, each loop restarts, or
+    /// with Yoyo every second loop plays backwards).
     /// OnStepComplete fires at the end of every loop, OnComplete once at the end; a killed tween,
     /// or one whose target was destroyed, stops without completing.
     /// </summary>
@@ -28,6 +29,7 @@ namespace DG.Tweening
         internal float m_Duration;
         internal float m_Delay;
         internal int m_Loops = 1;
+        internal bool m_Yoyo;
         internal TweenCallback m_OnComplete;
         internal TweenCallback m_OnStepComplete;
         internal Sequence m_Owner;
@@ -100,7 +102,7 @@ namespace DG.Tweening
             }
             while (m_CompletedLoops < loop)
             {
-                Apply(1f);
+                Apply(Yoyo(m_CompletedLoops, 1f));
                 m_CompletedLoops++;
                 if (m_CompletedLoops == m_Loops)
                 {
@@ -116,7 +118,12 @@ namespace DG.Tweening
                 }
                 Rewind();
             }
-            Apply(m_Duration > 0f ? (p - loop * m_Duration) / m_Duration : 1f);
+            Apply(Yoyo(loop, m_Duration > 0f ? (p - loop * m_Duration) / m_Duration : 1f));
+        }
+
+        private float Yoyo(int loop, float t)
+        {
+            return m_Yoyo && loop % 2 == 1 ? 1f - t : t;
         }
 
         /// <summary>Lets a sequence play this nested tween again from its start.</summary>
@@ -184,6 +191,17 @@ namespace DG.Tweening
             return this;
         }
 
+        /// <summary>Plays t from the start of the last appended tween, alongside it.</summary>
+        public Sequence Join(Tween t)
+        {
+            float start = m_Starts[m_Starts.Count - 1];
+            t.m_Owner = this;
+            m_Items.Add(t);
+            m_Starts.Add(start);
+            m_Duration = Math.Max(m_Duration, start + t.m_Delay + t.PlayTime);
+            return this;
+        }
+
         public Sequence AppendInterval(float interval)
         {
             m_Duration += interval;
@@ -242,6 +260,7 @@ namespace DG.Tweening
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
+            t.m_Yoyo = loopType == LoopType.Yoyo;
             return t.SetLoops(loops);
         }
 
