@@ -58,8 +58,8 @@ namespace SydaTia.Game
 
         void OnClickClose()
         {
-            // Closing always signs today and grants its coins, so skipping the animation still
-            // gives the reward.
+            // Closing signs today and grants its coins while today is unsigned, so skipping the
+            // animation still gives the reward, and only once.
             GetCurrentReward();
             HideSelfWithAnim();
         }
@@ -71,6 +71,10 @@ namespace SydaTia.Game
 
         void GetCurrentReward()
         {
+            if (!SignSystem.S.weekSignState.isSignAble)
+            {
+                return;
+            }
             SignSystem.S.weekSignState.Sign();
             // Both the analytics label and the table lookup use the one-based day, e.g. index 0
             // reads day 1.

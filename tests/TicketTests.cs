@@ -155,6 +155,12 @@ namespace Tests
             Assert.DoesNotContain("text: Day 1", sign);
             Assert.Equal(2500, Field(Save(save), "m_TokenCount"));
             Assert.Equal(2, Field(Save(save), "m_SignDayCount"));
+
+            // Day 3: a tap on today's cell while the continue animation plays still pays the day once.
+            File.WriteAllText(Path.Combine(save, "GameData.json"), Regex.Replace(Save(save), "\"m_LastSignDayNum\":\\d+",
+                "\"m_LastSignDayNum\":" + DateTime.Now.AddDays(-1).ToString("yyyyMMdd")));
+            GameRun.Run(save, GameRun.ToList + Reopen + "click SignPanel/m_BtnContinue\nclick SignPanel/m_BtnReward\nwait 3\n");
+            Assert.Equal(4500, Field(Save(save), "m_TokenCount"));
         }
     }
 }
