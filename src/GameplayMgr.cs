@@ -97,7 +97,8 @@ namespace SydaTia.Game
         {
             OnGameTimeRecord(0);
             // Saves the last play time every 60 seconds of real time, repeating without end; the
-            // direct call first records it at once.
+            // direct call first records it at once, and the timer of an earlier start is cancelled.
+            Timer.S.Cancel(m_GameplayTimer);
             m_GameplayTimer = Timer.S.Post2Really(OnGameTimeRecord, 60, -1);
         }
 
@@ -271,7 +272,7 @@ namespace SydaTia.Game
                 }
             }
 
-            // Each resume restarts recording, and the timer id is replaced each time.
+            // Each resume restarts recording, and the timer is replaced each time.
             StartTimeRecord();
         }
 

@@ -136,6 +136,10 @@ namespace Tests
                 game.Do("pause\n");
                 Assert.Equal(clicks + 1, (int)Saved(save)["m_ClickCount"]);
                 output = game.Do("resume\n");
+                // The resume replaced the start's timer: 55 s on, nothing has saved the play time again.
+                string resumed = (string)Saved(save)["lastPlayTimeString"];
+                game.Do("wait 55\n");
+                Assert.Equal(resumed, (string)Saved(save)["lastPlayTimeString"]);
             }
             Assert.Contains("[Error] FACK", output);
             JsonNode d = Saved(save);
