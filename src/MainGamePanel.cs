@@ -315,7 +315,7 @@ namespace SydaTia.Game
             rateV1 = Mathf.Max(0.01f, rateV1);
             var rateV2 = rateV1 * m_RewardDate.price;
             rateV2 = Mathf.Max(0.01f, rateV2);
-            m_TxtRate.text = string.Format("{0:F}% opened,about ${1:F}", rateV1, rateV2);
+            m_TxtRate.text = string.Format("{0:F}% opened,about ${1:F}", rateV1 * 100, rateV2);
         }
 
         private void Update()

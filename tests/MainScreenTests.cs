@@ -63,6 +63,7 @@ namespace Tests
                 .Count(i => i.GetProperty("m_byteShowStyle").GetInt32() == 2);
             Assert.True(cards > 1, "no drop in 98 taps");
             Assert.Equal("text: " + cards, After(GameRun.Panel(output, "MainGamePanel"), "m_BtnAccount"));
+            Assert.Contains(GameRun.Panel(output, "MainGamePanel"), l => l.StartsWith("text: 5.02% opened"));
             Assert.Equal(13 + cards, GameRun.Panel(output, "GamingPanel").Count(l => l.StartsWith("[Item")));
         }
 
