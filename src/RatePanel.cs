@@ -66,7 +66,7 @@ namespace SydaTia.Game
             DataAnalysisMgr.S.CustomEvent("RateStar", index.ToString());
             for (int i = 0; i <= index; i++)
             {
-                m_StarToggles[i].isOn = true;
+                m_StarToggles[i].SetIsOnWithoutNotify(true);
                 m_StarToggles[i].GetComponent<Image>().sprite = GameExtensions.FindSprite(m_Loader, "CommonSpritesData", "ui-star-2");
             }
             if (index == 4)

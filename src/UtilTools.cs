@@ -153,7 +153,9 @@ namespace SydaTia.Game
 			var dateTime = DateTime.Now.AddDays(-1);
 			resTimeStr = dateTime.ToString("MMMM");
 			// Uses yesterday's local date with the culture's full month name, e.g. "March 5th".
-			return resTimeStr+" "+dateTime.Day+"th";
+			int day = dateTime.Day;
+			string suffix = (day / 10 == 1 || day % 10 > 3 || day % 10 == 0) ? "th" : (day % 10 == 1 ? "st" : day % 10 == 2 ? "nd" : "rd");
+			return resTimeStr+" "+day+suffix;
 		}
 	}
 }

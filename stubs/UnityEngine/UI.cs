@@ -107,6 +107,11 @@ namespace UnityEngine.UI
             }
         }
 
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            m_IsOn = value;
+        }
+
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!isActiveAndEnabled || !interactable) return;
