@@ -83,12 +83,13 @@ namespace SydaTia.Game
 			TDItemScratch tDItemScratch = TDItemScratchTable.GetData (itemId);
 			string itemPrefab = GetobjbyType (itemShowStyle);
 			GameObject go =TMonoSingleton<EntityControl>.S.GetObjByName (itemPrefab);
-			// The pooled object is parented before the data check, so an unknown itemId leaves an
-			// unlisted child under the content.
+			// The pooled object is parented before the data check, so an unknown itemId sends it
+			// back to the pool.
 			go.transform.SetParent (GetParentTrs (itemAreaType));
 			listItemBese = go.GetComponent<ListItemBase> ();
 			if (tDItemScratch == null) {
 				Log.e ("itemId  = " + itemId);
+				TMonoSingleton<EntityControl>.S.Recycle (go);
 				return;
 			}
 			if (tDItemScratch.showStyle != itemShowStyle) {
@@ -96,8 +97,8 @@ namespace SydaTia.Game
 				+ tDItemScratch.showStyle);
 			}
 			// Insert at the data index keeps m_ListItemBase in the same order as the content list;
-			// an index beyond Count throws.
-			m_ListItemBase.Insert (curInListIndex, listItemBese);
+			// after a skipped row the data index lies beyond Count, so the item goes at the end.
+			m_ListItemBase.Insert (Math.Min (curInListIndex, m_ListItemBase.Count), listItemBese);
 			listItemBese.SetPro (tDItemScratch, itemAreaType, itemShowStyle, curInListIndex);
 		}
 

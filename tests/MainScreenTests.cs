@@ -107,6 +107,14 @@ namespace Tests
             Assert.Equal(new[] { "text: 2", "text: 14" }, Centre(GameRun.Panel(beforeStart, "GamingPanel")));
             // The centred second item is ItemBannerSmall, id 7, whose title shows its 5000 tokens.
             Assert.Contains("text: ^ * 5000", GameRun.Panel(output, "ScratchPanel"));
+
+            // A saved item whose id the table lacks is skipped; the items after it are still listed.
+            save = GameRun.NewSave();
+            File.WriteAllText(Path.Combine(save, "GameData.json"), "{\"m_ItemContentDate\":{\"m_IsContentInit\":true,\"m_LstItemContent\":"
+                + "[[{\"ItemId\":99,\"m_byteShowStyle\":2},{\"ItemId\":7,\"m_byteShowStyle\":1},{\"ItemId\":1,\"m_byteShowStyle\":2}],[],[],[]]}}");
+            output = GameRun.Run(save, GameRun.ToList + "show\n");
+            Assert.DoesNotContain("ArgumentOutOfRangeException", output);
+            Assert.Equal(new[] { "text: 1", "text: 2" }, Centre(GameRun.Panel(output, "GamingPanel")));
         }
 
         // Job 5: the first card opens with the play tips up and scratching refused; after closing them,
