@@ -174,15 +174,17 @@ namespace SydaTia.Game
                     item.ShowReward();
                 }
             }
-			// The 2s delay lets the 0.6s reveal finish. Totals are zeroed after paying so they
-			// cannot be paid twice.
+			// The 2s delay lets the 0.6s reveal finish. The totals are taken and zeroed now, so they
+			// cannot be paid twice and a restart or close within the delay does not lose them.
+			int token = m_Token;
+			float cash = m_Cash;
+			m_Token = 0;
+			m_Cash = 0;
 			Timer.S.Post2Really((count) =>
 			{
-				PlayerInfoMgr.AddTokens(m_Token);
-				PlayerInfoMgr.AddCash(m_Cash);
-				UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, m_Token, m_Cash, null, true);
-				m_Token = 0;
-				m_Cash = 0;
+				PlayerInfoMgr.AddTokens(token);
+				PlayerInfoMgr.AddCash(cash);
+				UIMgr.S.OpenPanel(UIID.CommonPopPanel, this, PopType.Reward, token, cash, null, true);
 			}, 2f, 1);
         }
 
@@ -197,6 +199,7 @@ namespace SydaTia.Game
             m_FreeCount = 3;
             m_Cash = 0;
 			m_Token = 0;
+			hasshowAll = false;
             UpdateFreeCount();
             foreach (var item in m_Cards)
             {

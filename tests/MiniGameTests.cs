@@ -76,9 +76,35 @@ namespace Tests
             string output = GameRun.Run(save, EarnMore + "click m_BtnFlop\nwait 1\n" + Flip + Flip + Flip
                 + "wait 1\nshow\nclick FlopVideoPopPanel/m_BtnAD\nwait 1\n" + Flip + "wait 3\nshow\nwait 5\n");
             Assert.Contains("[m_BtnContinue]", GameRun.Panel(output.Substring(0, output.LastIndexOf("== FlopGamePanel")), "FlopVideoPopPanel"));
-            string[] cards = GameRun.Panel(output, "FlopGamePanel");
-            int tokens = 0;
-            double cash = 0;
+            int flipped = Flipped(GameRun.Panel(output, "FlopGamePanel"), out int tokens, out double cash);
+            Assert.Equal(4, flipped);
+            if (tokens > 0) { Assert.Contains("text: * " + tokens, GameRun.Panel(output, "CommonPopPanel")); }
+            JsonElement data = Data(save);
+            Assert.Equal(tokens, data.GetProperty("m_TokenCount").GetInt32());
+            Assert.Equal(cash, data.GetProperty("m_CashCount").GetDouble(), 3);
+        }
+
+        // Job 8: restart pressed in the reveal's payout delay, then a second round with its extra
+        // flip: both rounds' flipped cards are paid.
+        [Fact]
+        public void FlopRestartInPayoutDelayPaysBothRounds()
+        {
+            string save = GameRun.NewSave();
+            string round = Flip + Flip + Flip + "wait 1\nclick FlopVideoPopPanel/m_BtnAD\nwait 1\n" + Flip;
+            string output = GameRun.Run(save, EarnMore + "click m_BtnFlop\nwait 1\n" + round + "show\nclick FlopGamePanel/m_BtnRestart\nwait 1\n"
+                + round + "wait 3\nshow\n");
+            Assert.Equal(4, Flipped(GameRun.Panel(output.Substring(0, output.LastIndexOf("== FlopGamePanel")), "FlopGamePanel"), out int tokens, out double cash));
+            Assert.Equal(4, Flipped(GameRun.Panel(output, "FlopGamePanel"), out int tokens2, out double cash2));
+            JsonElement data = Data(save);
+            Assert.Equal(tokens + tokens2, data.GetProperty("m_TokenCount").GetInt32());
+            Assert.Equal(cash + cash2, data.GetProperty("m_CashCount").GetDouble(), 3);
+        }
+
+        // The flipped cards of a FlopGamePanel show block (disabled, then their reward text) and their sums.
+        private static int Flipped(string[] cards, out int tokens, out double cash)
+        {
+            tokens = 0;
+            cash = 0;
             int flipped = 0;
             for (int i = 0; i + 1 < cards.Length; i++)
             {
@@ -88,11 +114,7 @@ namespace Tests
                 if (cards[i + 1].StartsWith("text: x ")) { tokens += int.Parse(num); }
                 else { cash += double.Parse(num, CultureInfo.InvariantCulture); }
             }
-            Assert.Equal(4, flipped);
-            if (tokens > 0) { Assert.Contains("text: * " + tokens, GameRun.Panel(output, "CommonPopPanel")); }
-            JsonElement data = Data(save);
-            Assert.Equal(tokens, data.GetProperty("m_TokenCount").GetInt32());
-            Assert.Equal(cash, data.GetProperty("m_CashCount").GetDouble(), 3);
+            return flipped;
         }
 
         // Short of tokens, the token wheel and the paid flop are refused (message, nothing spent,
