@@ -55,7 +55,19 @@ namespace SydaTia.Game
             {
                 AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
                 //Coints 扣除
-                PlayerInfoMgr.AddTokens(-m_BuyTicketRatio * m_BuyTicketNum);
+                if (PlayerInfoMgr.AddTokens(-m_BuyTicketRatio * m_BuyTicketNum))
+                {
+                    // The bought tickets join the saved count of their style, as GetTicketPanel's do.
+                    GameCommonDate commonDate = GameData.data.m_GameCommonDate;
+                    if (m_CurItemShowStyle == ItemShowStyle.ItemTicketOne)
+                    {
+                        commonDate.SetPlayerTicket50Sum(commonDate.m_PlayerTicket50Sum + m_BuyTicketNum);
+                    }
+                    else
+                    {
+                        commonDate.SetPlayerTicket100Sum(commonDate.m_PlayerTicket100Sum + m_BuyTicketNum);
+                    }
+                }
                 OnInitTicketNum();
             });
             m_BtnClose.onClick.AddListener(() =>

@@ -99,11 +99,11 @@ namespace SydaTia.Game
 
         public override BackKeyCodeResult OnBackKeyDown()
         {
-            // Back closes only when MiddleContentCtrl allows it. Unlike the close button, it
-            // neither clears the countdown nor calls HandleEventEnd. Back is always blocked.
+            // Back closes only when MiddleContentCtrl allows it, the same way as the close button.
+            // Back is always blocked.
             if (m_MiddleContentCtrl.IsCanCloseSelfPanel)
             {
-                CloseSelfPanel();
+                CloseSelfLottoNumberPanel();
             }
 
             return BackKeyCodeResult.PROCESS_AND_BLOCK;

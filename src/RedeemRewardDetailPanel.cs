@@ -130,18 +130,19 @@ namespace SydaTia.Game
         }
         private void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)
         {
-			// Tokens are granted only when the ad both showed and reported a reward; the label is
-			// not refreshed afterwards.
+			// Tokens are granted only when the ad both showed and reported a reward; the label and
+			// the tokens still needed are refreshed afterwards.
 			if(isShowSuccess && isRewardSuccess)
             {
 				// Each finished ad adds a fixed 1000 tokens.
 				PlayerInfoMgr.AddTokens(1000);
+				UpdateUI();
             }
         }
 
         public override BackKeyCodeResult OnBackKeyDown()
 		{
-			this.HideSelfWithAnim();
+			OnClickClose();
 			return BackKeyCodeResult.PROCESS_AND_BLOCK;
 		}
 

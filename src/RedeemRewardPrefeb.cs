@@ -35,14 +35,11 @@ namespace SydaTia.Game
             {
                 return;
             }
-            // With enough tokens, the only action is the time-cheat message for flagged users;
-            // nothing opens.
-            if (PlayerInfoMgr.playerTokens >= m_Data.needTokens)
+            // With enough tokens, a user flagged for a time cheat gets only the cheat message;
+            // everyone else goes on to the detail panel like a player short of tokens.
+            if (PlayerInfoMgr.playerTokens >= m_Data.needTokens && DataClassHandler<GameData>.data.m_IsFakeUser)
             {
-                if (DataClassHandler<GameData>.data.m_IsFakeUser)
-                {
-                    TSingleton<FloatMessage>.S.ShowMsg(string.Format("You're a cheater,detected modify system time,First Cheat Date:{0}", DataClassHandler<GameData>.data.m_RecordIsFackNum));
-                }
+                TSingleton<FloatMessage>.S.ShowMsg(string.Format("You're a cheater,detected modify system time,First Cheat Date:{0}", DataClassHandler<GameData>.data.m_RecordIsFackNum));
             }
             else if(TMonoSingleton<GameplayMgr>.S.CheckisOnline()) 
             {

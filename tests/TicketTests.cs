@@ -27,7 +27,7 @@ namespace Tests
             string save = GameRun.NewSave();
             string output = GameRun.Run(save, GameRun.ToList + "click ItemLotteryTicket\nwait 1\nclick CommonPopPanel/m_BtnClose\nwait 1\n"
                 + "click m_BtnNumbers_4\nclick m_BtnNumbers_0\nclick m_BtnNumbers_9\nclick m_BtnNumbers_2\nclick m_BtnNumbers_19\nshow\n"
-                + "click m_BtnMain\nwait 2\nshow\nwait 65\nshow\n");
+                + "click m_BtnMain\nwait 2\nshow\nwait 65\nshow\nclick CommonPopPanel/m_BtnClose\nwait 1\nback\nwait 1\nshow\n");
             Assert.Contains("text: 5 1 10 3 20", GameRun.Panel(output, "LottoPickPanel"));
             string[] waiting = Regex.Split(output, "\n== LottoNumberPanel\n")[1].Split("\n==")[0].Split('\n');
             Assert.Contains("  text: DONE", waiting);
@@ -42,6 +42,9 @@ namespace Tests
             Assert.Equal(won, Field(json, "m_TokenCount"));
             Assert.Equal(1, Field(json, "m_ItemLotteryTicketState"));
             Assert.Contains("\"m_YourLotteryTicketValue\":[1,3,5,10,20]", json);
+            // Back after the reveal leaves the card showing the new pick, as the close button does.
+            Assert.Contains("text: PICK NUMBERS", GameRun.Panel(output, "GamingPanel"));
+            Assert.DoesNotContain("text: REVEAL NOW", GameRun.Panel(output, "GamingPanel"));
 
             // A reveal due at the next open: five matches pay 50000, closing and reopening pays nothing more.
             json = Regex.Replace(json, "\"m_ItemLotteryTicketState\":1", "\"m_ItemLotteryTicketState\":3");
@@ -55,7 +58,7 @@ namespace Tests
         }
 
         // Job 10: ticket one goes congratulation -> spin -> entered, its count and state are saved,
-        // then its get-more button opens the shop where a ticket costs 1000 tokens.
+        // then its get-more button opens the shop where a ticket costs 1000 tokens; the two bought are counted.
         [Fact]
         public void RaffleTicketIsSpunEnteredSavedAndBought()
         {
@@ -76,7 +79,7 @@ namespace Tests
             Assert.Contains("  text: 2,000", shop);
             Assert.Contains("text: 0 TICEKT", GameRun.Panel(output, "BuyTicketPanel"));
             string json = Save(save);
-            Assert.Equal(sum, Field(json, "m_PlayerTicket50Sum"));
+            Assert.Equal(sum + 2, Field(json, "m_PlayerTicket50Sum"));
             Assert.Equal((int)ItemTicketState.GetMoreTickets, Field(json, "m_50TicketState"));
             Assert.Equal(0, Field(json, "m_TokenCount"));
 
@@ -112,7 +115,7 @@ namespace Tests
             string[] list = GameRun.Panel(output, "RedeemRewardPanel");
             foreach (string price in new[] { "$ 10", "$ 20", "$ 50", "$ 100", "$ 200", "$ 500" })
             { Assert.Contains("text: " + price, list); }
-            string[] detail = GameRun.Panel(output, "RedeemRewardDetialPanel");
+            string[] detail = GameRun.Panel(output.Substring(0, output.IndexOf("[Ads] show")), "RedeemRewardDetialPanel");
             Assert.Contains("text: 3,000,000 more tokens needed", detail);
             Assert.Contains("text: Get Free Tokens", detail);
             Assert.Contains("[Ads] show Reward (RedeemPanel)", output);
@@ -123,6 +126,13 @@ namespace Tests
             output = GameRun.Run(GameRun.NewSave(), GameRun.ToMain + "click m_BtnToken\nwait 2\nshow\n");
             Assert.DoesNotContain("[m_BtnReward]", GameRun.Panel(output, "MainGamePanel"));
             Assert.DoesNotContain("== RedeemRewardPanel", output);
+
+            // With the tokens a card needs, its button opens the detail to redeem.
+            save = GameRun.NewSave();
+            File.WriteAllText(Path.Combine(save, "PlayerPrefs.json"), "{\"AppsFlyerAttr\":\"non-organic\"}");
+            File.WriteAllText(Path.Combine(save, "GameData.json"), "{\"m_TokenCount\":3000000}");
+            output = GameRun.Run(save, GameRun.ToMain + "click m_BtnReward\nwait 2\nclick Tokens\nwait 1\nclick m_BtnBuy\nwait 2\nshow\n");
+            Assert.Contains("text: Redeem", GameRun.Panel(output, "RedeemRewardDetialPanel"));
         }
 
         // Job 11: the card list's first open shows the daily-login pop; the next open on an unsigned day
