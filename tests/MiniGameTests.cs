@@ -68,7 +68,8 @@ namespace Tests
         }
 
         // Job 8: three flips, the extra-flip offer taken by an ad, a fourth flip, the reveal:
-        // the four flipped cards' tokens and cash are paid once, and the reward pop shows them.
+        // the four flipped cards' tokens and cash are paid once, and the reward pop shows them;
+        // a restart during the payout delay loses neither round.
         [Fact]
         public void FlopPaysTheFlippedCardsOnce()
         {
@@ -82,20 +83,15 @@ namespace Tests
             JsonElement data = Data(save);
             Assert.Equal(tokens, data.GetProperty("m_TokenCount").GetInt32());
             Assert.Equal(cash, data.GetProperty("m_CashCount").GetDouble(), 3);
-        }
 
-        // Job 8: restart pressed in the reveal's payout delay, then a second round with its extra
-        // flip: both rounds' flipped cards are paid.
-        [Fact]
-        public void FlopRestartInPayoutDelayPaysBothRounds()
-        {
-            string save = GameRun.NewSave();
+            // Restart pressed in the reveal's payout delay, then a second round with its extra flip: both rounds are paid.
+            save = GameRun.NewSave();
             string round = Flip + Flip + Flip + "wait 1\nclick FlopVideoPopPanel/m_BtnAD\nwait 1\n" + Flip;
-            string output = GameRun.Run(save, EarnMore + "click m_BtnFlop\nwait 1\n" + round + "show\nclick FlopGamePanel/m_BtnRestart\nwait 1\n"
+            output = GameRun.Run(save, EarnMore + "click m_BtnFlop\nwait 1\n" + round + "show\nclick FlopGamePanel/m_BtnRestart\nwait 1\n"
                 + round + "wait 3\nshow\n");
-            Assert.Equal(4, Flipped(GameRun.Panel(output.Substring(0, output.LastIndexOf("== FlopGamePanel")), "FlopGamePanel"), out int tokens, out double cash));
+            Assert.Equal(4, Flipped(GameRun.Panel(output.Substring(0, output.LastIndexOf("== FlopGamePanel")), "FlopGamePanel"), out tokens, out cash));
             Assert.Equal(4, Flipped(GameRun.Panel(output, "FlopGamePanel"), out int tokens2, out double cash2));
-            JsonElement data = Data(save);
+            data = Data(save);
             Assert.Equal(tokens + tokens2, data.GetProperty("m_TokenCount").GetInt32());
             Assert.Equal(cash + cash2, data.GetProperty("m_CashCount").GetDouble(), 3);
         }
